@@ -1,0 +1,11 @@
+namespace LoyaltyProgramEngine.Actions
+{
+    public interface IRazorTemplateAction : Context.Action.IAction
+    {
+        /// <summary>
+        /// Pairs with GetRazorTemplatePreview and GetRazorTemplateModelType in
+        /// ILoyaltyEnginePrintService.
+        /// </summary>
+        string GetRazorTemplate();
+    }
+}

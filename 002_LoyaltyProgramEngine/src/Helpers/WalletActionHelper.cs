@@ -1,0 +1,24 @@
+using System;
+
+using jalneLio.Common.Enums;
+
+using LoyaltyProgramEngine.Context;
+using LoyaltyProgramEngine.Context.ActionResults;
+
+namespace LoyaltyProgramEngine.Helpers
+{
+	internal static class WalletActionHelper
+	{
+		/// <summary>
+		/// Today's refills for the wallet are those not yet sent plus the daily TotalRefillMade
+		/// counter.
+		/// </summary>
+		public static decimal GetSupplementsDone(this IOrderActionContext context, Guid userWalletId)
+		{
+			var supplementsNotSentDone = context.GetNotSentRefillCount(userWalletId);
+			var supplementsQuotaDone = context.GetDecimalCounterValue(CounterParentEntityType.UserWallet, userWalletId,
+				CounterMetric.TotalRefillMade, CounterPeriod.Day);
+			return supplementsNotSentDone + supplementsQuotaDone;
+		}
+	}
+}
