@@ -9,6 +9,7 @@ namespace jalneLio.Service.Contracts.Data.CompanyExport
 	/// <summary>
 	/// Данные для запуска выгрузки данных из метаданных компании в БД
 	/// </summary>
+	[DataContract]
 	public class StartCompanyExportRequest : CompanyExportRequest
 	{
 		/// <summary>

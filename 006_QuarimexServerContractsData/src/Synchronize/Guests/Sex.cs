@@ -11,16 +11,19 @@ namespace Quarimex.Server.Contracts.Data.Synchronize.Guests
         /// <summary>
         /// Не указан
         /// </summary>
+        [EnumMember]
         NotSpecified = 0,
         
         /// <summary>
         /// Мужской
         /// </summary>
+        [EnumMember]
         Male = 1,
         
         /// <summary>
         /// Женский
         /// </summary>
+        [EnumMember]
         Female = 2
     }
 }

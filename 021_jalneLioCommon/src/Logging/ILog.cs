@@ -1,0 +1,7 @@
+namespace jalneLio.Common.Logging
+{
+    public interface ILog
+    {
+        void Info(object message);
+    }
+}
