@@ -548,7 +548,7 @@ namespace Brarovo.Front.Api.MStarFiscalRegister
             var flagsResult = ExecuteWithHandling(driver.GetStateFlags);
             // A service (non-fiscal) document can simply be closed. Any other open document type
             // is cancelled, so that a partial fiscal receipt is never completed.
-            if (flagsResult.DocumentState != AlfaProtocolPacket.DocumentStateEnum.Default)
+            if (flagsResult.DocumentState != RequestFlagsStateResult.DocumentStateEnum.DocumentClosed)
             {
                 if (flagsResult.DocumentType == AlfaProtocolPacket.DocumentTypeEnum.ServiceDocument)
                 {

@@ -27,6 +27,14 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
         /// </summary>
         protected const byte DataDelimiter = 0x1C;
         /// <summary>
+        /// The names the other driver files use for the field separator, STX, ETX and the
+        /// acknowledge byte.
+        /// </summary>
+        protected const byte FieldSeparator = DataDelimiter;
+        protected const byte StartCharacter = Stx;
+        protected const byte EndCharacter = Etx;
+        protected const byte CommandAck = (byte)AlfaProtocolPingPacket.CmdAck;
+        /// <summary>
         /// Максимальная длина имени оператора.
         /// </summary>
         protected const int OperatorNameLength = 23;
@@ -41,7 +49,22 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
             PayOut = 5,
             Outgo = 6,
             OutgoReturn = 7,
-            Correction = 8
+            Correction = 8,
+            /// <summary>
+            /// The names the register code uses: no open document, a sale and a sale return.
+            /// </summary>
+            NoDocument = DocumentClosed,
+            Default = DocumentClosed,
+            Sale = Income,
+            SaleReturn = IncomeReturn
+        }
+        /// <summary>
+        /// Тип коррекции: самостоятельно или по предписанию.
+        /// </summary>
+        public enum CorrectionTypeEnum
+        {
+            ByPredefinedChequeReason = 0,
+            ByDocument = 1
         }
         public enum AlfaProtocolCommand : byte
         {

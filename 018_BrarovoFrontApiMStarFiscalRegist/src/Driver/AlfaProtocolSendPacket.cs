@@ -708,7 +708,12 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
             /// <summary>
             /// Подчеркнутый текст.
             /// </summary>
-            Underline = 0x080
+            Underline = 0x080,
+            /// <summary>
+            /// Шрифты 1 и 2 (24 символа в строке): двойная ширина, и двойная ширина с двойной высотой.
+            /// </summary>
+            Font1 = DoubleWidth,
+            Font2 = DoubleWidth | DoubleHeight
         }
         public AttributeFlags Attributes;
 

@@ -16,6 +16,7 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
         private readonly int baudRate;
 
         private const int DefaultPortTimeout = 5000;
+        private const int DataPollInterval = 10;
 
         public AlfaProtocolSerialAdapter(string portName, int baudRate)
         {
@@ -137,7 +138,14 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
                         // There is no timeout of its own; the call returns only on data or
                         // cancellation, so callers must bound it through the token. Index 1 is the
                         // token.
-                        var waitResult = WaitHandle.WaitAny(new WaitHandle[] { dataReceivedEvent, token.WaitHandle });
+                        var waitResult = WaitHandle.WaitAny(new WaitHandle[] { dataReceivedEvent, token.WaitHandle }, DataPollInterval);
+                        // Mono never raises DataReceived, so every short wait also looks at the
+                        // port's own count of received bytes.
+                        if (waitResult == WaitHandle.WaitTimeout)
+                        {
+                            if (serialPort.BytesToRead == 0) continue;
+                            waitResult = 0;
+                        }
                         if (waitResult == 1)
                         {
                             throw new AlfaProtocolException(AlfaProtocolResultCode.Timeout);
@@ -190,7 +198,7 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
                             {
                                 // Error result codes are returned to the caller rather than
                                 // thrown; they are only logged here.
-                                if (response.ResultCode != AlfaProtocolResultCode.NoError)
+                                if (response.ResultCode != DeviceResultCodeEnum.NoError)
                                 {
                                     PluginContext.Log.WarnFormat("AlfaProtocol.ExecuteCommand Completed with code {0}",
                                         response.ResultCode);

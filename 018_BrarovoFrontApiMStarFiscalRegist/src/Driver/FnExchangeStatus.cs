@@ -58,7 +58,7 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
 		{
 			// The common fields are read first, then six positional exchange fields.
 			base.DeserializeData(data, packet);
-			if(packet.Command == AlfaProtocolPacket.AlfaProtocolCommand.ReadDateTime)
+			if(packet.Command == AlfaProtocolPacket.AlfaProtocolCommand.GetFnState)
 			{
 				// Six fields are expected: status flags, two message counts, the first document
 				// number, and that document's date and time.

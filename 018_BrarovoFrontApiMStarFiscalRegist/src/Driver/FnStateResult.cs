@@ -151,7 +151,7 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
 		{
 			// The common fields are read first, then the fourteen positional FN fields below.
 			base.DeserializeData(data, packet);
-			if(packet.Command == AlfaProtocolPacket.AlfaProtocolCommand.ReadDateTime)
+			if(packet.Command == AlfaProtocolPacket.AlfaProtocolCommand.GetFnState)
 			{
 				// Each position in the list has a fixed meaning. An empty field still counts,
 				// because consecutive separators produce empty arrays.
