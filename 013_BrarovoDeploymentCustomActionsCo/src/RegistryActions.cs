@@ -80,10 +80,10 @@ namespace Brarovo.Deployment.CustomActions.Common
         public static ActionResult ExRegLocator(Session session)
         {
             // Without a persistent ExRegLocator table there is nothing to search, and the action
-            // reports Skip.
+            // reports NotExecuted.
             if (!session.Database.IsTablePersistent(ExRegLocatorTableName))
             {
-                return ActionResult.Skip;
+                return ActionResult.NotExecuted;
             }
             var tableInfo = session.Database.Tables[ExRegLocatorTableName];
 
@@ -104,7 +104,7 @@ namespace Brarovo.Deployment.CustomActions.Common
                             var key = (string)record["Key"];
                             var name = (string)record["Name"];
                             // A null Type column searches for a file.
-                            var type = (LocatorTypes?)record["Type"] ?? LocatorTypes.FileName;
+                            var type = (LocatorTypes?)(int?)record["Type"] ?? LocatorTypes.FileName;
 
                             if (string.IsNullOrEmpty(property))
                             {
@@ -200,9 +200,9 @@ namespace Brarovo.Deployment.CustomActions.Common
             switch (type & (LocatorTypes.FileName | LocatorTypes.RawValue))
             {
                     // msidbLocatorTypeDirectory
-                case LocatorTypes.DirectoryName:
+                case LocatorTypes.Directory:
 
-                    result = Environment.ExpandEnvironmentVariables(result);
+                    result = Environment.ExpandEnvironmentVariables(value.ToString());
                     result = Path.GetFullPath(result);
                     if (!Directory.Exists(result))
                     {
@@ -218,7 +218,7 @@ namespace Brarovo.Deployment.CustomActions.Common
                     // msidbLocatorTypeFileName
                 case LocatorTypes.FileName:
 
-                    result = Environment.ExpandEnvironmentVariables(result);
+                    result = Environment.ExpandEnvironmentVariables(value.ToString());
                     result = Path.GetFullPath(result);
                     if (!File.Exists(result))
                     {
