@@ -43,6 +43,14 @@ namespace jalneLio.Common.Hibernate.DAL
 		private readonly bool entityImplementsIDeletable = typeof(ILogicallyDeletable).IsAssignableFrom(typeof(T));
 
 		/// <summary>
+		/// Like AddAsync, bypasses the cache.
+		/// </summary>
+		public virtual TSubClass Add<TSubClass>(ISession session, TSubClass entity) where TSubClass : T
+		{
+			return repository.Add(session, entity);
+		}
+
+		/// <summary>
 		/// Does not call InitCache or touch the dictionary, so the added entity is only seen by
 		/// later lookups that fall through to the database.
 		/// </summary>
