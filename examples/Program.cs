@@ -13,6 +13,7 @@ namespace Examples
             ["upgrade"] = UpgradeExample.Run,
             ["contracts"] = ContractsExample.Run,
             ["installer"] = InstallerExample.Run,
+            ["datalayer"] = DataLayerExample.Run,
         };
 
         public static int Main(string[] args)
