@@ -145,8 +145,7 @@ namespace Brarovo.Front.Api.Extensions
         {
             if (notificationService == null) throw new ArgumentNullException(nameof(notificationService));
             if (callback == null) throw new ArgumentNullException(nameof(callback));
-            // Uses a single-argument RemotableAction, which has no definition among the wrappers
-            // above.
+            // Uses the single-argument RemotableAction.
             var callbackWrapper = new RemotableAction<IOrder>(callback);
             return new DisposableSubscription(notificationService.SubscribeOnOrderStorning(callbackWrapper), callbackWrapper);
         }

@@ -86,4 +86,23 @@ namespace Brarovo.Front.Api.RemotingHelpers
 			action(arg1, arg2);
 		}
 	}
+
+	/// <summary>
+	/// One-argument variant of the same wrapper.
+	/// </summary>
+	public sealed class RemotableAction<T1> : DisconnectableMarshalByRefObject
+	{
+		readonly Action<T1> action;
+
+		public RemotableAction([NotNull] Action<T1> action)
+		{
+			if (action == null) throw new ArgumentNullException(nameof(action));
+			this.action = action;
+		}
+
+		public void Invoke(T1 arg1)
+		{
+			action(arg1);
+		}
+	}
 }

@@ -27,4 +27,26 @@ namespace Brarovo.Front.Api.RemotingHelpers
 			return func(arg1, arg2);
 		}
 	}
+
+	/// <summary>
+	/// One-argument variant of the same wrapper.
+	/// </summary>
+	[PublicAPI]
+	public sealed class RemotableFunc<T1, TResult> : DisconnectableMarshalByRefObject
+	{
+		readonly Func<T1, TResult> func;
+
+		[PublicAPI]
+		public RemotableFunc([NotNull] Func<T1, TResult> func)
+		{
+			if (func == null) throw new ArgumentNullException(nameof(func));
+			this.func = func;
+		}
+
+		[PublicAPI]
+		public TResult Invoke(T1 arg1)
+		{
+			return func(arg1);
+		}
+	}
 }
