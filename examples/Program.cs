@@ -12,6 +12,7 @@ namespace Examples
         {
             ["upgrade"] = UpgradeExample.Run,
             ["contracts"] = ContractsExample.Run,
+            ["plugin-api"] = PluginApiExample.Run,
         };
 
         public static int Main(string[] args)

@@ -73,16 +73,23 @@ namespace FrontHost
 				return 1;
 			}
 
-			Operations.LicenseModuleId = pluginType.GetCustomAttribute<PluginLicenseModuleIdAttribute>()?.ModuleId;
-			Integration.PluginName = assembly.GetName().Name;
-			PluginContext.Initialize(DaldeZaLogManager.GetLogger(pluginType), Operations, Notifications, Integration, this, RequestShutdown);
-
+			Initialize(pluginType);
 			Log.Info("Starting plugin " + pluginType.FullName);
 			var plugin = (IFrontPlugin)Activator.CreateInstance(pluginType);
 			shutdownRequested.Wait();
 			plugin.Dispose();
 			Log.Info("Plugin " + pluginType.FullName + " stopped.");
 			return 0;
+		}
+
+		/// <summary>
+		/// Fills PluginContext with this host's services for the plugin of the given type.
+		/// </summary>
+		public void Initialize(Type pluginType)
+		{
+			Operations.LicenseModuleId = pluginType.GetCustomAttribute<PluginLicenseModuleIdAttribute>()?.ModuleId;
+			Integration.PluginName = pluginType.Assembly.GetName().Name;
+			PluginContext.Initialize(DaldeZaLogManager.GetLogger(pluginType), Operations, Notifications, Integration, this, RequestShutdown);
 		}
 
 		/// <summary>
