@@ -14,6 +14,7 @@ namespace Examples
             ["contracts"] = ContractsExample.Run,
             ["installer"] = InstallerExample.Run,
             ["datalayer"] = DataLayerExample.Run,
+            ["plugin-api"] = PluginApiExample.Run,
         };
 
         public static int Main(string[] args)
