@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LoyaltyProgramEngine.Conditions;
 using LoyaltyProgramEngine.Context;
+using LoyaltyProgramEngine.Context.Action;
 
 namespace LoyaltyProgramEngine
 {

@@ -5,7 +5,7 @@ using jalneLio.Common.Logging;
 using LoyaltyProgramEngine.Actions;
 using LoyaltyProgramEngine.Conditions;
 using LoyaltyProgramEngine.Context;
-using LoyaltyProgramEngine.Context.ContextInterfaces;
+using LoyaltyProgramEngine.Context.Action;
 using LoyaltyProgramEngine.Operations;
 using LoyaltyProgramEngine.Placeholders;
 using LoyaltyProgramEngine.Properties;

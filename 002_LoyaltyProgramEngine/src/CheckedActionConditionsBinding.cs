@@ -5,6 +5,7 @@ using System.Linq;
 using Brarovo.Framework.Common;
 using LoyaltyProgramEngine.Conditions;
 using LoyaltyProgramEngine.Context;
+using LoyaltyProgramEngine.Context.Action;
 
 namespace LoyaltyProgramEngine
 {
@@ -13,7 +14,7 @@ namespace LoyaltyProgramEngine
 	/// and the multiplier.
 	/// </summary>
 	[DebuggerDisplay("Campaign {CampaignInfo.Name}, {Actions.Count}")]
-	public class CheckedActionConditionsBinding
+	public class CheckedActionConditionsBinding : EngineBase.ICheckedActionConditionsBinding
 	{
 		public CheckedActionConditionsBinding(Guid id, MarketingCampaignInfo campaignInfo, IEnumerable<IAction> actions,
 		                                      int multiplier, Dictionary<ICondition, IConditionCheckResult> checkResults)

@@ -8,6 +8,7 @@ using LoyaltyProgramEngine.Actions;
 using LoyaltyProgramEngine.Cheque;
 using LoyaltyProgramEngine.Conditions;
 using LoyaltyProgramEngine.Context;
+using LoyaltyProgramEngine.Context.Condition;
 using LoyaltyProgramEngine.Operations;
 using LoyaltyProgramEngine.Placeholders;
 using jalneLio.Common;
@@ -52,7 +53,7 @@ namespace LoyaltyProgramEngine
          var discountMarketingCampaigns = GetDiscountMarketingCampaigns(context, unSplittedOperations.OfType<IMarketingCampaignOperation>(), manualConditionInfos);
 
          // Обрабатываем PayFromWallet
-         ProcessPayFromWallet(unSplittedOperations, loyaltyResult);
+         ProcessPayFromWallet(unSplittedOperations, loyaltyResult, context);
 
          loyaltyResult.Operations.AddRange(unSplittedOperations);
 
@@ -214,7 +215,7 @@ namespace LoyaltyProgramEngine
                   {
                      Condition = c,
                      Result = CheckCondition(c, context, b.CampaignInfo)
-                  })
+                  }).ToList()
                })
             .TakeWhileInclusive(
                b => !b.Binding.StopFurtherExecution ||
@@ -472,7 +473,7 @@ namespace LoyaltyProgramEngine
          }
       }
 
-      private static void ProcessPayFromWallet(IList<BaseOperation> operations, LoyaltyResult result)
+      private static void ProcessPayFromWallet(IList<BaseOperation> operations, LoyaltyResult result, LoyaltyEngineContext context)
       {
          var paymentFromBalanceOperations = operations.OfType<CanPayFromBalanceOperation>().ToList();
 
@@ -487,7 +488,7 @@ namespace LoyaltyProgramEngine
                paymentOperation.MarketingCampaignId,
                paymentOperation.IsOffline,
                paymentOperation.NeedVerifyGuest,
-               paymentOperation.SendCustomSms,
+               paymentOperation.WalletNotificationType,
                paymentOperation.ExchangeRate);
 
             result.BalanceOperations.Add(paymentInfo);
@@ -495,8 +496,8 @@ namespace LoyaltyProgramEngine
 
          foreach (var addOperation in addMoneyInWalletOperations)
          {
-            var userWalletInfo = new UserWalletInfo(addOperation.Wallet);
-            var addMoneyInWalletInfo = new RefillWalletInfo(addOperation.MarketingCampaignId, userWalletInfo, addOperation.Sum, addOperation.SendCustomSms);
+            var userWalletInfo = context.GetBalanceInfo(addOperation.GuestId, addOperation.Wallet.Id);
+            var addMoneyInWalletInfo = new RefillWalletInfo(addOperation.MarketingCampaignId, userWalletInfo, addOperation.Sum);
 
             result.BalanceOperations.Add(addMoneyInWalletInfo);
          }
@@ -552,7 +553,7 @@ namespace LoyaltyProgramEngine
                   orderItemsSum[i.Key].Amount,
                   orderFixedSumChangeOperation.Comment,
                   orderFixedSumChangeOperation.MarketingCampaignId,
-                  context.Organization.Currency,
+                  context.Organization,
                   orderFixedSumChangeOperation.GuestId,
                   orderFixedSumChangeOperation.ActionId,
                   orderFixedSumChangeOperation.OrderId)

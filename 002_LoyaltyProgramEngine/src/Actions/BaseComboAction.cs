@@ -1,8 +1,5 @@
 using braratro.Rms.Common.Enums.Actions;
-using daldeZa.Common.Application;
-using daldeZa.Common.Proxy;
 using jalneLio.Common.Enums;
-using LoyaltyProgramEngine.Logging;
 using Newtonsoft.Json;
 using Brarovo.Framework.Common;
 using System;

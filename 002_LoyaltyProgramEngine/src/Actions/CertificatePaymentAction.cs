@@ -10,7 +10,7 @@ namespace LoyaltyProgramEngine.Actions
 	/// Pays the order from a certificate's wallet balance, yielding at most one payment operation.
 	/// Payment operations never change the order sum, and a split bill is accepted.
 	/// </summary>
-	public class CertificatePaymentAction : BaseCertificatePaymentAction, IChequeAction, IRazorTemplateAction
+	public class CertificatePaymentAction : BaseCertificatePaymentAction, IChequeAction, IRazorTemplateAction, IOrderAction
 	{
 		public bool ChangesOrderSum
 		{

@@ -22,7 +22,7 @@ namespace LoyaltyProgramEngine.Actions
 	/// guest wallet at WithdrawalMultiplier per gift, and any remaining entitlement is offered as a
 	/// free-product choice.
 	/// </summary>
-	public class PresentBonusAction : BasePresentBonusAction, IMayNotBeActivated, IAction
+	public class PresentBonusAction : BasePresentBonusAction, IMayNotBeActivated, IAction, IOrderItemAction
 	{
 		public bool ChangesOrderSum
 		{

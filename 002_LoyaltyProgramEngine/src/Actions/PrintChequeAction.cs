@@ -22,7 +22,7 @@ namespace LoyaltyProgramEngine.Actions
 	/// Operation-free action that only supplies cheque texts; the Razor template reuses the guest
 	/// text.
 	/// </summary>
-	public class PrintChequeAction : BasePrintChequeAction, IChequeAction, IRazorTemplateAction
+	public class PrintChequeAction : BasePrintChequeAction, IChequeAction, IRazorTemplateAction, IOrderAction
 	{
 		public bool ChangesOrderSum => false;
 

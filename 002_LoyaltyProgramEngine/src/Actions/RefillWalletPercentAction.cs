@@ -12,7 +12,7 @@ using Brarovo.Framework.Common;
 
 namespace LoyaltyProgramEngine.Actions
 {
-	public class RefillWalletPercentAction : BaseRefillWalletPercentAction, IChequeAction, IAction, IAffectReferrer, ICustomSmsAction, ICustomWebHookAction, IRazorTemplateAction
+	public class RefillWalletPercentAction : BaseRefillWalletPercentAction, IChequeAction, IAction, IOrderAction, IAffectReferrer, ICustomSmsAction, ICustomWebHookAction, IRazorTemplateAction
 	{
 		public bool ChangesOrderSum => false;
 
@@ -28,13 +28,13 @@ namespace LoyaltyProgramEngine.Actions
 			var walletInfo = context.GetWalletInfo(factory.WalletId.Value);
 			// Percentage refills apply only to money-based programs; product programs are skipped
 			// with a log entry.
-			if (walletInfo.ProgramType == ProgramType.Products)
+			if (walletInfo.ProgramType == ProgramType.Product)
 			{
 				context.Log.InfoFormat("\"{0}\" is not available for the product program. Wallet won't be refilled. (Guest: {1})", GetType().Name, guest);
 				return NoOperations;
 			}
 			var settings = InternalSettings.CurrentSettings;
-			var filteredItems = WildcardHelper.GetAllowedProducts(settings.ProductsFilter, settings.MaskItems, GetOrderItems(context, factory), "RefillWalletPercentAction " + Id, ProgramType.Money);
+			var filteredItems = WildcardHelper.GetAllowedProducts(settings.ProductsFilter, settings.MaskItems, GetOrderItems(context, factory), "RefillWalletPercentAction " + Id, ProgramType.Bonus);
 			var walletAddSum = AdjustRefillSum(filteredItems, context.Order, settings.RefillPercent, walletInfo.RefillType, walletInfo.ProgramType);
 
 			// A zero sum creates no operation, so no notifications are sent either.
@@ -114,9 +114,9 @@ namespace LoyaltyProgramEngine.Actions
 				case RefillType.FoodOrderOnly:
 					switch (programType)
 					{
-						case ProgramType.Money:
+						case ProgramType.Bonus:
 							return filteredItems.Sum(i => i.SumPayedByBonuses);
-						case ProgramType.Deposit:
+						case ProgramType.Money:
 							return filteredItems.Sum(i => i.SumPayedByMoneyWallet);
 					}
 					return 0.0M;
@@ -143,11 +143,11 @@ namespace LoyaltyProgramEngine.Actions
 					result = filteredItems.Sum(i => i.SumForPayment);
 					break;
 				case RefillType.NoFoodItems:
-					if (programType == ProgramType.Money)
+					if (programType == ProgramType.Bonus)
 					{
 						result = filteredItems.Sum(i => i.SumForPayment - i.SumPayedByBonuses);
 					}
-					else if (programType == ProgramType.Deposit)
+					else if (programType == ProgramType.Money)
 					{
 						result = filteredItems.Sum(i => i.SumForPayment - i.SumPayedByMoneyWallet);
 					}
@@ -155,14 +155,14 @@ namespace LoyaltyProgramEngine.Actions
 				// Any wallet payment on a filtered item zeroes the base, so the whole refill
 				// becomes zero.
 				case RefillType.FoodOrderOnly:
-					if (programType == ProgramType.Money)
+					if (programType == ProgramType.Bonus)
 					{
 						if (filteredItems.Sum(i => i.SumPayedByBonuses) > 0)
 						{
 							result = 0;
 						}
 					}
-					if (programType == ProgramType.Deposit)
+					if (programType == ProgramType.Money)
 					{
 						if (filteredItems.Sum(i => i.SumPayedByMoneyWallet) > 0)
 						{

@@ -19,7 +19,7 @@ namespace LoyaltyProgramEngine.Actions
 		public int? RetryPeriod { get; set; }
 	}
 
-	public class RemoveGuestCategoryAction : BaseRemoveGuestCategoryAction, IAffectReferrer, ITimetableAction, IAction
+	public class RemoveGuestCategoryAction : BaseRemoveGuestCategoryAction, IAffectReferrer, ITimetableAction, IAction, ICommonAction
 	{
 		public bool ChangesOrderSum => false;
 
@@ -40,6 +40,8 @@ namespace LoyaltyProgramEngine.Actions
 			var operation = factory.CreateRemoveGuestCategoryOperation(settings.GuestCategoryId.Value);
 			return operation == null ? NoOperations : new[] { operation };
 		}
+
+		IEnumerable<BaseOperation> ICommonAction.GetOperations(IGuestLoyaltyContext context, OperationFactory factory) => GetOperations(context, factory);
 
 		public AffectedGuest AffectedGuest => InternalSettings.CurrentSettings.AffectedGuest;
 

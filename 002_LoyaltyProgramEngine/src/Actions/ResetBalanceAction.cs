@@ -39,7 +39,7 @@ namespace LoyaltyProgramEngine.Actions
 		public int BonusExpirationPeriodInDays = 30;
 	}
 
-	public class ResetBalanceAction : BaseResetBalanceAction, ITimetableAction, IAction
+	public class ResetBalanceAction : BaseResetBalanceAction, ITimetableAction, IAction, ICommonAction
 	{
 		public bool ChangesOrderSum => false;
 		public int BonusExpirationPeriodInDays => InternalSettings.CurrentSettings.BonusExpirationPeriodInDays;
@@ -47,6 +47,8 @@ namespace LoyaltyProgramEngine.Actions
 		public int? ProcessingHour => InternalSettings.CurrentSettings.HourOfReset;
 
 		public int? RetryPeriod => InternalSettings.CurrentSettings.RetryPeriod;
+
+		IEnumerable<BaseOperation> ICommonAction.GetOperations(Conditions.IGuestLoyaltyContext context, OperationFactory factory) => GetOperations(context, factory);
 
 		public IEnumerable<BaseOperation> GetOperations(IGuestExtendedNotificationsContext context, OperationFactory factory)
 		{

@@ -1,4 +1,3 @@
-using daldeZa.Common.Wallet;
 using jalneLio.Common.Enums;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using System;
 using LoyaltyProgramEngine.Context;
-using Brarovo.Framework.Common.Marketing.CondtitionCheckResults;
 
 
 namespace LoyaltyProgramEngine.Conditions

@@ -1,6 +1,6 @@
 using jalneLio.Common.Logging;
 using LoyaltyProgramEngine.Context;
-using Brarovo.Framework.Attributes.JetBrains;
+using JetBrains.Annotations;
 using System;
 
 
@@ -9,7 +9,7 @@ namespace LoyaltyProgramEngine.Conditions
 	/// <summary>
 	/// Guest data, balances, categories and message text for conditions and actions.
 	/// </summary>
-	public interface IGuestLoyaltyContext : ICertificateLoyaltyContext
+	public interface IGuestLoyaltyContext : ICertificateLoyaltyContext, IGuestExtendedNotificationsContext
 	{
 		/// <summary>
 		/// Null when no guest is attached to the context.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 using LoyaltyProgramEngine.Conditions;
 using LoyaltyProgramEngine.Operations;
+using LoyaltyProgramEngine.Context.Action;
 
 
 namespace LoyaltyProgramEngine.Context

@@ -3,7 +3,6 @@ using System;
 using Guest = LoyaltyProgramEngine.Context.Guest;
 using LoyaltyProgramEngine.Context.OperatorInterfaces;
 using LoyaltyProgramEngine.Operations;
-using LoyaltyProgramEngine.Operations.Transform;
 
 using jalneLio.Common.Enums;
 

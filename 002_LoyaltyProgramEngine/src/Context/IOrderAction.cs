@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using LoyaltyProgramEngine.Operations;
+using LoyaltyProgramEngine.Context.Action;
 
 
 namespace LoyaltyProgramEngine.Context

@@ -12,7 +12,7 @@ namespace LoyaltyProgramEngine.Context
 	/// Context for order actions: it reads order items and wallet payments and collects produced
 	/// operations.
 	/// </summary>
-	public interface IOrderActionContext : ILoyaltyEngineContext, IBaseOrderContext, IChequeCounterContext, IOverdraftContext
+	public interface IOrderActionContext : ILoyaltyEngineContext, IBaseOrderContext, ICounterContext, IOverdraftContext
 	{
 		/// <summary>
 		/// Returns the sum or count of wallet payments; the held part is returned separately

@@ -1,4 +1,5 @@
 using LoyaltyProgramEngine.Conditions;
+using LoyaltyProgramEngine.Context.Action;
 
 namespace LoyaltyProgramEngine.Context
 {

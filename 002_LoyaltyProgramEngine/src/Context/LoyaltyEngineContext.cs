@@ -6,13 +6,15 @@ using jalneLio.Common;
 using jalneLio.Common.Logging;
 using LoyaltyProgramEngine.Actions;
 using LoyaltyProgramEngine.Actions.Payment;
-using LoyaltyProgramEngine.Context.Counter;
+using LoyaltyProgramEngine.Context.Action;
+using jalneLio.Common.Enums;
 using LoyaltyProgramEngine.Context.OperatorInterfaces;
 using LoyaltyProgramEngine.Conditions;
 using LoyaltyProgramEngine.Exceptions;
 using LoyaltyProgramEngine.Operations;
 using Brarovo.Framework.Common;
 using Brarovo.Framework.Common.Currency;
+using Iesi.Collections.Generic;
 
 namespace LoyaltyProgramEngine.Context {
 	[Serializable]
@@ -150,6 +152,10 @@ namespace LoyaltyProgramEngine.Context {
 		/// </summary>
 		private LoyaltyEngineContext(LoyaltyEngineContext context) {
 			magnetCardOperator = context.magnetCardOperator;
+			isClosingOrder = context.isClosingOrder;
+			IsCheckAllConditions = context.IsCheckAllConditions;
+			PeriodsToLogOrderSums = context.PeriodsToLogOrderSums;
+			CustomCounterSettingsOperator = context.CustomCounterSettingsOperator;
 			transactionsOperator = context.transactionsOperator;
 			walletOperator = context.walletOperator;
 			counterGuestOperator = context.counterGuestOperator;
@@ -430,7 +436,7 @@ namespace LoyaltyProgramEngine.Context {
 		}
 
 		public string GetPushText(string template) {
-			return LoyaltyEnginePrintService.GetPushText((IOrderActionContext)this, template);
+			return LoyaltyEnginePrintService.GetWebHookText((IOrderActionContext)this, template);
 		}
 
 		public string GetUpsellingTipText(string template) {
@@ -466,11 +472,11 @@ namespace LoyaltyProgramEngine.Context {
 		}
 
 		public bool GuestHasCategory(Guid categoryId) {
-			return Guest != null && Guest.Categories.Any(c => c.Id == categoryId);
+			return Guest != null && Guest.Categories.ContainsKey(categoryId);
 		}
 
 		public bool ReferrerHasCategory(Guid categoryId) {
-			return Referrer != null && Referrer.Categories.Any(c => c.Id == categoryId);
+			return Referrer != null && Referrer.Categories.ContainsKey(categoryId);
 		}
 
 		public IList<IPaymentBalanceInfo> GetBalanceInfos(bool includeInactive) {
@@ -550,6 +556,88 @@ namespace LoyaltyProgramEngine.Context {
 			var mc = WorkedMarketingCampaigns.Single(wmc => wmc.Id == campaignId);
 			// Falls back to the id when the campaign has no usable name.
 			return string.IsNullOrWhiteSpace(mc.Name) ? mc.Id.ToString() : mc.Name;
+		}
+
+		public bool IsCheckAllConditions { get; set; }
+
+		/// <summary>
+		/// Периоды, за которые суммы заказов выводятся в чек.
+		/// </summary>
+		public CounterPeriodsMask PeriodsToLogOrderSums { get; set; }
+
+		/// <summary>
+		/// Настройки пользовательских счётчиков; без них пользовательские счётчики выключены.
+		/// </summary>
+		public ICustomCounterSettingsOperator CustomCounterSettingsOperator { get; set; }
+
+		public bool AreCustomCountersEnabled() {
+			return CustomCounterSettingsOperator != null && CustomCounterSettingsOperator.AreCustomCountersEnabled();
+		}
+
+		public bool IsCustomCounterReady(OrderHistoryPeriod period) {
+			return CustomCounterSettingsOperator != null && CustomCounterSettingsOperator.IsCustomCounterReady(period);
+		}
+
+		public IReadOnlyCollection<LoyaltyOrderItem> AllOrderItems => OrderItems;
+
+		public IList<LoyaltyOrderItem> AvailableOrderItems => OrderItems.Where(i => !i.Claimed).ToList();
+
+		LinkedHashSet<Coupon> IBaseOrderContext.Coupons => new LinkedHashSet<Coupon>(Coupons);
+
+		public bool IsSplitBill => Order.IsSplitBill;
+
+		public SourceOfChange RegistrationSource => Guest?.RegistrationSource ?? SourceOfChange.Unknown;
+
+		public string GetWebHookText(string template) {
+			return LoyaltyEnginePrintService.GetWebHookText((IOrderActionContext)this, template);
+		}
+
+		/// <summary>
+		/// Сумма заказа, оплаченная бонусами.
+		/// </summary>
+		public decimal SumPaidByBonuses => OrderItems.Sum(i => i.SumPayedByBonuses);
+
+		/// <summary>
+		/// Wallet top-ups are kept per wallet; other operations need no bookkeeping here.
+		/// </summary>
+		public void AddOperation(BaseOperation operation) {
+			if (operation is AddMoneyInWalletOperation addMoneyInWalletOperation)
+				AddRefillWalletOperation(addMoneyInWalletOperation);
+		}
+
+		/// <summary>
+		/// An order item action stays actual while some order item is not yet claimed by an action.
+		/// </summary>
+		public bool IsOrderItemActionStillActual(Guid actionId) {
+			return OrderItems.Any(i => !i.Claimed);
+		}
+
+		/// <summary>
+		/// The present bonus actions bound with the condition.
+		/// </summary>
+		public IReadOnlyCollection<IAction> GetPresentBonusActions(Guid conditionId) {
+			return Bindings.Where(b => b.Conditions.Any(c => c.Id == conditionId))
+				.SelectMany(b => b.Actions.OfType<PresentBonusAction>())
+				.ToList();
+		}
+
+		/// <summary>
+		/// How many times the action's binding would apply if the item cost <paramref name="newPrice"/>:
+		/// its conditions are checked again on a copy of this context with that price, and an
+		/// unsatisfied binding gives 0.
+		/// </summary>
+		public int CalcActionMultiplierWithDiscount(LoyaltyOrderItem affectedOrderItem, decimal newPrice, IAction action) {
+			var binding = Bindings.FirstOrDefault(b => b.Actions.Contains(action));
+			if (binding == null)
+				return 0;
+			var copy = GetCopy();
+			var item = copy.OrderItems.Single(i => i.Id == affectedOrderItem.Id);
+			var change = item.SumForDiscounts - newPrice;
+			item.SumForDiscounts = newPrice;
+			copy.SumForDiscounts -= change;
+			copy.SumAfterDiscount -= change;
+			var checkedBinding = LoyaltyEngine.GetMarketingCampaignActionConditionBindings(copy, new[] { binding }).Single();
+			return checkedBinding.CheckResults.All(r => r.Value.IsSatisfied) ? checkedBinding.Multiplier : 0;
 		}
 	}
 }

@@ -32,6 +32,7 @@ namespace LoyaltyProgramEngine.Context
 			// rounding carry.
 			var priceRounderForPayment = new PriceRounder(minDenominat, 0);
 			var priceRounderPaidByBonuses = new PriceRounder(minDenominat, 0);
+			var priceRounderPaidByMoneyWallet = new PriceRounder(minDenominat, 0);
 
 			var nonModifiers = forProcessingItems.Where(i => !i.IsModifier);
 			foreach (var orderItem in nonModifiers)
@@ -47,6 +48,7 @@ namespace LoyaltyProgramEngine.Context
 				decimal portionSumAfterDiscount = orderItem.SumAfterDiscount / orderItem.Amount * portionAmount;
 				decimal portionSumForPayment = orderItem.SumForPayment / orderItem.Amount * portionAmount;
 				decimal portionPaidByBonuses = orderItem.SumPaidByBonuses / orderItem.Amount * portionAmount;
+				decimal portionPaidByMoneyWallet = orderItem.SumPaidByMoneyWallet / orderItem.Amount * portionAmount;
 				for (int i = 0; i < portionCount; i++)
 				{
 					// Components of the same compound with the same iteration index get the same
@@ -56,7 +58,8 @@ namespace LoyaltyProgramEngine.Context
 					var convertedOrderItem = new LoyaltyOrderItem(orderItem, targetParentId, orderItem.PrintTime,
 						portionAmount, priceRounderAfterDiscount.RoundNext(portionSumAfterDiscount),
 						priceRounderForPayment.RoundNext(portionSumForPayment),
-						priceRounderPaidByBonuses.RoundNext(portionPaidByBonuses));
+						priceRounderPaidByBonuses.RoundNext(portionPaidByBonuses),
+						priceRounderPaidByMoneyWallet.RoundNext(portionPaidByMoneyWallet));
 
 					result.Add(convertedOrderItem);
 					result.AddRange(ConvertModifiers(convertedOrderItem, modifiers, portionAmount, CalcModifierAmount,
@@ -77,7 +80,8 @@ namespace LoyaltyProgramEngine.Context
 				var lastOrderItem = new LoyaltyOrderItem(orderItem, lastTargetParentId, orderItem.PrintTime, lastPortionAmount,
 					priceRounderAfterDiscount.RoundNext(orderItem.SumAfterDiscount / orderItem.Amount * lastPortionAmount),
 					priceRounderForPayment.RoundNext(orderItem.SumForPayment / orderItem.Amount * lastPortionAmount),
-					priceRounderPaidByBonuses.RoundNext(orderItem.SumPaidByBonuses / orderItem.Amount * lastPortionAmount));
+					priceRounderPaidByBonuses.RoundNext(orderItem.SumPaidByBonuses / orderItem.Amount * lastPortionAmount),
+					priceRounderPaidByMoneyWallet.RoundNext(orderItem.SumPaidByMoneyWallet / orderItem.Amount * lastPortionAmount));
 
 				result.Add(lastOrderItem);
 				// The remainder uses CalcModifierLast, so its modifiers get what is left after the
@@ -154,6 +158,7 @@ namespace LoyaltyProgramEngine.Context
 			var modifiersRounderAfterDiscount = new PriceRounder(minDenominat, 0);
 			var modifiersRounderForPayment = new PriceRounder(minDenominat, 0);
 			var modifiersRounderPaidByBonuses = new PriceRounder(minDenominat, 0);
+			var modifiersRounderPaidByMoneyWallet = new PriceRounder(minDenominat, 0);
 			foreach (var modifier in modifiers)
 			{
 				decimal modifierPortion = calcModifierAmount(modifier, parent.SourceItem, portionAmount);
@@ -162,6 +167,7 @@ namespace LoyaltyProgramEngine.Context
 				decimal modifierSumAfterDiscount = modifier.SumAfterDiscount / modifier.Amount;
 				decimal modifierSumForPayment = modifier.SumForPayment / modifier.Amount;
 				decimal modifierPaidByBonuses = modifier.SumPaidByBonuses / modifier.Amount;
+				decimal modifierPaidByMoneyWallet = modifier.SumPaidByMoneyWallet / modifier.Amount;
 				// Truncation keeps whole units; the fraction is emitted below as one item.
 				int modifierCount = (int) modifierPortion;
 				for (int i = 0; i < modifierCount; i++)
@@ -169,7 +175,8 @@ namespace LoyaltyProgramEngine.Context
 					result.Add(new LoyaltyOrderItem(modifier, parent.Id, parent.PrintTime, 1,
 						modifiersRounderAfterDiscount.RoundNext(modifierSumAfterDiscount),
 						modifiersRounderForPayment.RoundNext(modifierSumForPayment),
-						modifiersRounderPaidByBonuses.RoundNext(modifierPaidByBonuses)));
+						modifiersRounderPaidByBonuses.RoundNext(modifierPaidByBonuses),
+						modifiersRounderPaidByMoneyWallet.RoundNext(modifierPaidByMoneyWallet)));
 				}
 
 				if (modifierPortion % 1 <= 0)
@@ -182,7 +189,8 @@ namespace LoyaltyProgramEngine.Context
 				result.Add(new LoyaltyOrderItem(modifier, parent.Id, parent.PrintTime, modifierLast,
 					modifiersRounderAfterDiscount.RoundNext(modifierSumAfterDiscount * modifierLast),
 					modifiersRounderForPayment.RoundNext(modifierSumForPayment * modifierLast),
-					modifiersRounderPaidByBonuses.RoundNext(modifierPaidByBonuses * modifierLast)));
+					modifiersRounderPaidByBonuses.RoundNext(modifierPaidByBonuses * modifierLast),
+					modifiersRounderPaidByMoneyWallet.RoundNext(modifierPaidByMoneyWallet * modifierLast)));
 			}
 
 			return result;

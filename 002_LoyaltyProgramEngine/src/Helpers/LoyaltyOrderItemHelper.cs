@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using LoyaltyProgramEngine.Context;
-using LoyaltyProgramEngine.Context.OrderItem;
+using static LoyaltyProgramEngine.Context.OrderItem;
 
 using Brarovo.Framework.Common;
 

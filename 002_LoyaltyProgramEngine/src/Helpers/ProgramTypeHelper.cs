@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 
 using jalneLio.Common.Enums;
+using LoyaltyProgramEngine.Context;
 
 using LoyaltyProgramEngine.Properties;
 
@@ -29,17 +30,17 @@ namespace LoyaltyProgramEngine.Helpers
 			string result;
 			switch (programType)
 			{
-				case ProgramType.DiscountCard:
+				case ProgramType.Money:
 					result = CurrencyHelper.MoneyToString(money, currency);
 					break;
-				case ProgramType.BonusCard:
+				case ProgramType.Bonus:
 					result = CurrencyHelper.MoneyToString(money, GetBonusCurrency(currency, useLocalizedBonusCurrency, customBonusName));
 					break;
-				case ProgramType.AmountOfProductsDiscountCard:
+				case ProgramType.Product:
 					// Printed as a count through a resource format; currency is ignored.
 					result = string.Format(Resources.AmountOfProducts, money);
 					break;
-                case ProgramType.ScratchCard:
+                case ProgramType.Certificate:
                     result = CurrencyHelper.MoneyToString(money, currency);
 					break;
 				default:
@@ -57,16 +58,16 @@ namespace LoyaltyProgramEngine.Helpers
 			string result;
 			switch (programType)
 			{
-				case ProgramType.DiscountCard:
+				case ProgramType.Money:
 				   result = CurrencyHelper.MoneyToString(money, currency, decimalPartLength , minimumDenomination);
 					break;
-				case ProgramType.BonusCard:
+				case ProgramType.Bonus:
 					result = CurrencyHelper.MoneyToString(money, GetBonusCurrency(currency, useLocalizedBonusCurrency, customBonusName), decimalPartLength, minimumDenomination);
 					break;
-				case ProgramType.AmountOfProductsDiscountCard:
+				case ProgramType.Product:
 					result = string.Format(Resources.AmountOfProducts, money);
 					break;
-                case ProgramType.ScratchCard:
+                case ProgramType.Certificate:
                    result = CurrencyHelper.MoneyToString(money, currency, decimalPartLength, minimumDenomination);
 					break;
 				default:

@@ -3,7 +3,6 @@ using System;
 using jalneLio.Common.Enums;
 
 using LoyaltyProgramEngine.Context;
-using LoyaltyProgramEngine.Context.ActionResults;
 
 namespace LoyaltyProgramEngine.Helpers
 {

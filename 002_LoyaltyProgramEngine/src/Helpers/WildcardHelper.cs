@@ -39,14 +39,14 @@ namespace LoyaltyProgramEngine.Helpers
 
 			// Masks are split on ';' and ','; e.g. "A*;B?" matches "A1" or "BX". Both sides are
 			// trimmed, so " A1 " equals "A1".
-			return searchPhrases.Split(';', ',').ToList().Any(searchPhrase => WildcardMatch(stringToSearch.Trim(), searchPhrase.Trim()));
+			return searchPhrases.Split(';', ',').ToList().Any(searchPhrase => WildcardMatch(stringToSearch.Trim(), searchPhrase.Trim(), isCaseSensitive));
 		}
 
 		public static LoyaltyOrderItem[] GetAllowedProducts(WhatToPay productFilter,
 			ICollection<WildcardItem> masks,
 			ICollection<LoyaltyOrderItem> items,
 			string actionDescription = null,
-			ProgramType programType = ProgramType.Campaign)
+			ProgramType programType = ProgramType.Money)
 		{
 			LoyaltyOrderItem[] allowedArray;
 			switch(productFilter)
@@ -57,7 +57,7 @@ namespace LoyaltyProgramEngine.Helpers
 				case WhatToPay.OnlySelected:
 					// Combo items are never selected here, even when a mask matches them; coupons
 					// match by product only.
-					allowedArray = programType == ProgramType.Coupon
+					allowedArray = programType == ProgramType.Certificate
 						? items.Where(item => masks.Any(wi => wi.MatchProductItem(item) && item.ComboInformation == null)).ToArray()
 						: items.Where(item => masks.Any(wi => wi.Match(item) && item.ComboInformation == null))
 							.ToArray();

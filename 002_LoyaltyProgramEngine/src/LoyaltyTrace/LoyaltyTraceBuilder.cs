@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using daldeZa.Common;
 using daldeZa.Misc;
 using jalneLio.Common;
 using jalneLio.Common.Logging;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 using jalneLio.Common;
+using LoyaltyProgramEngine.Conditions;
 using LoyaltyProgramEngine.Context.Action;
 using LoyaltyProgramEngine.Context.Condition;
 

@@ -12,7 +12,7 @@ namespace jalneLio.Common.Logging
             return new ConsoleLog(type.FullName);
         }
 
-        private sealed class ConsoleLog : ILog
+        private sealed class ConsoleLog : ILog, ILogInfo, ILogDebug
         {
             private readonly string name;
 
@@ -33,6 +33,9 @@ namespace jalneLio.Common.Logging
             public void Error(object message) => Write("ERROR", message, null);
             public void Error(object message, Exception exception) => Write("ERROR", message, exception);
             public void ErrorFormat(string format, params object[] args) => Write("ERROR", string.Format(format, args), null);
+            public bool IsInfoEnabled { get; set; } = true;
+            public ILogInfo IfInfo => IsInfoEnabled ? this : null;
+            public ILogDebug IfDebug => this;
 
             private void Write(string level, object message, Exception exception)
             {

@@ -16,5 +16,10 @@ namespace jalneLio.Common.Logging
         void Error(object message);
         void Error(object message, Exception exception);
         void ErrorFormat(string format, params object[] args);
+        bool IsInfoEnabled { get; set; }
+        /// <summary>The logger when info is enabled, else null: <c>log.IfInfo?.Info(...)</c>.</summary>
+        ILogInfo IfInfo { get; }
+        /// <summary>The logger when debug is enabled, else null.</summary>
+        ILogDebug IfDebug { get; }
     }
 }

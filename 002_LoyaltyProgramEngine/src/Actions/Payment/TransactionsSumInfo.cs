@@ -1,4 +1,4 @@
-namespace LoyaltyProgramEngine.Actions.Payment
+namespace LoyaltyProgramEngine.Actions
 {
 	using System;
 

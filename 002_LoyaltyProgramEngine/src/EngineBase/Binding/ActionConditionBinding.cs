@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LoyaltyProgramEngine.Context.Action;
+using LoyaltyProgramEngine.Conditions;
 using LoyaltyProgramEngine.Context.Condition;
 
 namespace LoyaltyProgramEngine.EngineBase.Binding
