@@ -68,6 +68,22 @@ namespace Tests.Loyalty
         }
 
         [Fact]
+        public void DailyTopUpLimitCountsTheDaysTopUpsIncludingThoseNotSent()
+        {
+            var userWallet = new Guid("5f7c2a1e-0000-4000-8000-0000000000e1");
+            LoyaltyResult Run(int counted, int notSent) => LoyaltyEngine.GetLoyaltyResult(Context(a =>
+            {
+                a.UserWalletCounters.Values[(userWallet, jalneLio.Common.Enums.CounterMetric.TotalRefillMade, jalneLio.Common.Enums.CounterPeriod.Day)] = counted;
+                a.Transactions.NotSentRefills.AddRange(Enumerable.Repeat(userWallet, notSent));
+                a.Bindings.SelectMany(b => b.Actions).OfType<RefillWalletPercentAction>().Single()
+                    .Settings.FromString("{\"RefillPercent\":5,\"MaxSupplementsPerDay\":2}");
+            }));
+
+            Assert.Contains(Run(1, 0).Operations.OfType<AddMoneyInWalletOperation>(), o => o.Sum > 0);
+            Assert.DoesNotContain(Run(1, 1).Operations.OfType<AddMoneyInWalletOperation>(), o => o.Sum > 0);
+        }
+
+        [Fact]
         public void FailingConditionGivesNothingAndStopFurtherExecutionStopsTheCampaignsLaterBindings()
         {
             var failing = Campaign("Failing");
