@@ -15,6 +15,7 @@ namespace Examples
             ["installer"] = InstallerExample.Run,
             ["datalayer"] = DataLayerExample.Run,
             ["plugin-api"] = PluginApiExample.Run,
+            ["loyalty"] = LoyaltyExample.Run,
         };
 
         public static int Main(string[] args)
