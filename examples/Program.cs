@@ -12,6 +12,7 @@ namespace Examples
         {
             ["upgrade"] = UpgradeExample.Run,
             ["contracts"] = ContractsExample.Run,
+            ["hostconfig"] = HostConfigExample.Run,
         };
 
         public static int Main(string[] args)

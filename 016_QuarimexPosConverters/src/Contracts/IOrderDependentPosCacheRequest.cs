@@ -1,0 +1,9 @@
+namespace Quarimex.Pos.Contracts.Data
+{
+    /// <summary>
+    /// A POS request whose cached answer depends on an order
+    /// </summary>
+    public interface IOrderDependentPosCacheRequest
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Quarimex.Pos.Domain.BO
+{
+	/// <summary>
+	/// Заказ кассы
+	/// </summary>
+	public class PosOrder
+	{
+	}
+}
