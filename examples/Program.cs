@@ -16,6 +16,7 @@ namespace Examples
             ["datalayer"] = DataLayerExample.Run,
             ["plugin-api"] = PluginApiExample.Run,
             ["loyalty"] = LoyaltyExample.Run,
+            ["hostconfig"] = HostConfigExample.Run,
         };
 
         public static int Main(string[] args)
