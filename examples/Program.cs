@@ -15,6 +15,8 @@ namespace Examples
             ["installer"] = InstallerExample.Run,
             ["datalayer"] = DataLayerExample.Run,
             ["plugin-api"] = PluginApiExample.Run,
+            ["loyalty"] = LoyaltyExample.Run,
+            ["hostconfig"] = HostConfigExample.Run,
         };
 
         public static int Main(string[] args)
