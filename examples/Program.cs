@@ -16,6 +16,7 @@ namespace Examples
             ["datalayer"] = DataLayerExample.Run,
             ["plugin-api"] = PluginApiExample.Run,
             ["loyalty"] = LoyaltyExample.Run,
+            ["loyalty-order"] = OrderLoyaltyExample.Run,
             ["hostconfig"] = HostConfigExample.Run,
         };
 
