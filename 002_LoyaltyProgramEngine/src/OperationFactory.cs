@@ -99,7 +99,8 @@ namespace LoyaltyProgramEngine
 		/// <paramref name="addSupplementsInMarketingCampaignInfo"/>, those made in this calculation).
 		/// </summary>
 		public AddMoneyInWalletOperation CreateAddMoneyInWalletOperation(decimal sum, int? maxSupplementsPerDay,
-			SendNotificationsSettings notifications, SendPushSettings push = null, bool addSupplementsInMarketingCampaignInfo = false)
+			SendNotificationsSettings notifications, SendPushSettings push = null, bool addSupplementsInMarketingCampaignInfo = false,
+			bool nullifyBeforeRefill = false)
 		{
 			var guestId = AffectedGuestId;
 			if (guestId == null || WalletId == null || !(context is IGuestContext guestContext))
@@ -122,7 +123,7 @@ namespace LoyaltyProgramEngine
 			}
 			notifications = notifications ?? SendNotificationsSettings.DoNotSent;
 			push = push ?? SendPushSettings.DoNotSent;
-			return UpdateMarketingCampaignInfo(new AddMoneyInWalletOperation(sum, guestId.Value, action.Id, false, wallet,
+			return UpdateMarketingCampaignInfo(new AddMoneyInWalletOperation(sum, guestId.Value, action.Id, nullifyBeforeRefill, wallet,
 				notifications.UseCustomNotification, notifications.WalletNotificationType, notifications.Text,
 				push.UseCustom, push.Text, push.SubscriptionId));
 		}

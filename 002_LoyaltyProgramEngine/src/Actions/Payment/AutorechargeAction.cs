@@ -23,37 +23,16 @@ namespace LoyaltyProgramEngine.Actions.Payment
 		public IEnumerable<BaseOperation> GetOperations(IGuestExtendedNotificationsContext context, OperationFactory factory)
 		{
 			var settings = InternalSettings.CurrentSettings;
-			var guestId = context.GuestId;
 			// Settings read from JSON skip the constructor's check, so a missing or non-positive sum
 			// tops up nothing.
-			if (!guestId.HasValue || !factory.WalletId.HasValue || settings.Sum == null || settings.Sum <= 0)
+			if (settings.Sum == null || settings.Sum <= 0)
 			{
 				return NoOperations;
 			}
 
-			var wallet = context.GetWalletInfo(factory.WalletId.Value);
-			if (wallet == null)
-			{
-				return NoOperations;
-			}
-
-			SendNotificationsSettings notifications = settings.Notifications ?? SendNotificationsSettings.DoNotSent;
-			SendPushSettings push = settings.Push ?? SendPushSettings.DoNotSent;
-
-			var operation = new AddMoneyInWalletOperation(
-				settings.Sum.Value,
-				guestId.Value,
-				Id,
-				settings.IsNullifyBalanceBeforeAutorecharge,
-				wallet,
-				notifications.UseCustomNotification,
-				notifications.WalletNotificationType,
-				notifications.Text,
-				push.UseCustom,
-				push.Text,
-				push.SubscriptionId);
-
-			return new[] { factory.UpdateMarketingCampaignInfo(operation) };
+			var operation = factory.CreateAddMoneyInWalletOperation(settings.Sum.Value, null, settings.Notifications, settings.Push,
+				nullifyBeforeRefill: settings.IsNullifyBalanceBeforeAutorecharge);
+			return operation == null ? NoOperations : new[] { operation };
 		}
 	}
 }
