@@ -149,7 +149,17 @@ namespace LoyaltyProgramEngine
 			WalletNotificationType walletNotificationType, int exchangeRate, string smsTemplate, bool sendCustomPush,
 			Guid? pushEndpointId, string pushTemplate)
 		{
-			throw new NotImplementedException("Payments from a balance are not written yet.");
+			// The limit is what the host may take; the balance must cover some of it unless it may go negative.
+			var reason = !ignoreBalance && balanceInfo.Balance <= 0 ? FailedPaymentReason.InsufficientBalance
+				: limit.Sum <= 0 ? FailedPaymentReason.LimitExceeded : FailedPaymentReason.None;
+			if (reason != FailedPaymentReason.None)
+			{
+				context.Log.InfoFormat("{0}no payment from {1} (balance {2}, limit {3}): {4}.", LogPrefix, balanceInfo.Id, balanceInfo.Balance, limit, reason);
+				return (reason, null);
+			}
+			return (reason, UpdateMarketingCampaignInfo(new CanPayFromBalanceOperation(balanceInfo.Wallet, balanceInfo.Id, balanceInfo.Balance,
+				limit, ignoreBalance, context.IsOffline, limit.GetPaidItems(), action.Id, needVerifyGuest, sendCustomNotification,
+				walletNotificationType, smsTemplate, sendCustomPush, pushEndpointId, pushTemplate, exchangeRate)));
 		}
 	}
 }

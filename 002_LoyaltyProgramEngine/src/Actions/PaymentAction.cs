@@ -11,6 +11,10 @@ namespace LoyaltyProgramEngine.Actions
 	/// </summary>
 	public class PaymentAction : BasePaymentAction, IChequeAction, ICustomSmsAction, ICustomWebHookAction, IRazorTemplateAction
 	{
+		public PaymentAction() : base(GetStrategy)
+		{
+		}
+
 		public bool ChangesOrderSum
 		{
 			get
