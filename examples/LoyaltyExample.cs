@@ -45,6 +45,8 @@ namespace Examples
             Console.WriteLine("Wallets:");
             foreach (var info in result.BalanceOperations.OfType<RefillWalletInfo>())
                 Console.WriteLine($"  {info.BalanceInfo.Wallet.ProgramName}: {(info.Sum < 0 ? "debit" : "top-up")} {Math.Abs(info.Sum):0.##}");
+            foreach (var info in result.BalanceOperations.OfType<PaymentFromBalanceInfo>())
+                Console.WriteLine($"  {info.BalanceInfo.Wallet.ProgramName}: may pay {info.PaymentLimit}{(info.IsOffline ? " offline" : "")}");
             return 0;
         }
 
@@ -141,6 +143,9 @@ namespace Examples
         public DiscountsMode DiscountsMode = DiscountsMode.None;
         public bool IsLoyaltyTraceEnabled;
         public bool IsClosingOrder;
+        public bool IsOffline;
+        public Certificate Certificate;
+        public readonly List<jalneLio.Common.FailedPaymentReason> FailedPayments = new List<jalneLio.Common.FailedPaymentReason>();
 
         public LoyaltyEngineContext Create()
         {
@@ -148,7 +153,7 @@ namespace Examples
                 UserWalletCounters, ActivatedManualConditions, Organization, Order, Bindings, OverdraftBindings,
                 DaldeZaLogManager.GetLogger(typeof(LoyaltyEngine)), DaldeZaLogManager.GetLogger(typeof(LoyaltyEngineContext)),
                 new HashSet<Coupon>(), Guest, null, CampaignsAvailableForPayment, ChequeGenerationMode, DiscountsMode,
-                () => new OfflineStatus(false), null, null, new EmptyLoyaltyEnginePrintService(), reason => { },
+                () => new OfflineStatus(IsOffline), Certificate, null, new EmptyLoyaltyEnginePrintService(), FailedPayments.Add,
                 IsLoyaltyTraceEnabled, false, false, IsClosingOrder, new Dictionary<Guid, decimal>());
         }
     }
@@ -160,6 +165,7 @@ namespace Examples
     {
         public readonly List<WalletInfo> Wallets = new List<WalletInfo>();
         public readonly List<(Guid GuestId, UserWalletInfo Balance)> UserWallets = new List<(Guid, UserWalletInfo)>();
+        public readonly List<CertificateInfo> Certificates = new List<CertificateInfo>();
 
         public WalletInfo GetWalletInfo(Guid walletId) => Wallets.FirstOrDefault(w => w.Id == walletId);
 
@@ -172,7 +178,7 @@ namespace Examples
         }
 
         public IPaymentBalanceInfo GetBalanceSource(Guid walletId, Guid? guestId = null, Guid? certificateId = null) =>
-            UserWallets.Where(u => u.GuestId == guestId && u.Balance.Wallet.Id == walletId).Select(u => u.Balance).FirstOrDefault();
+            (IPaymentBalanceInfo)Certificates.FirstOrDefault(c => c.Id == certificateId && c.Wallet.Id == walletId) ?? UserWallets.Where(u => u.GuestId == guestId && u.Balance.Wallet.Id == walletId).Select(u => u.Balance).FirstOrDefault();
 
         public IList<IPaymentBalanceInfo> GetUserWallets(Guid guestId, bool includeInactive) =>
             UserWallets.Where(u => u.GuestId == guestId && (includeInactive || u.Balance.Wallet.IsActive)).Select(u => (IPaymentBalanceInfo)u.Balance).ToList();
@@ -185,6 +191,7 @@ namespace Examples
     {
         public readonly List<(Guid GuestId, DateTimeOffset Date, decimal Sum)> NotSentOrders = new List<(Guid, DateTimeOffset, decimal)>();
         public readonly List<Guid> NotSentRefills = new List<Guid>();
+        public readonly List<(Guid UserWalletId, DateTimeOffset Date, decimal Sum)> NotSentPayments = new List<(Guid, DateTimeOffset, decimal)>();
         public readonly HashSet<Guid> ClosedOrders = new HashSet<Guid>();
 
         private IEnumerable<(Guid GuestId, DateTimeOffset Date, decimal Sum)> Orders(Guid guestId, int days) =>
@@ -213,7 +220,11 @@ namespace Examples
         public int GetNotSentRefillWalletFromOrderTransactionsCount(Guid userWalletId) => NotSentRefills.Count(id => id == userWalletId);
 
         public IDictionary<CounterPeriod, LoyaltyProgramEngine.Actions.TransactionsSumInfo> GetNotSentPayFromWalletTransactions(Guid userWalletId) =>
-            new Dictionary<CounterPeriod, LoyaltyProgramEngine.Actions.TransactionsSumInfo>();
+            new[] { CounterPeriod.AllTime, CounterPeriod.Day, CounterPeriod.Week, CounterPeriod.Month }.ToDictionary(p => p, p =>
+            {
+                var payments = NotSentPayments.Where(t => t.UserWalletId == userWalletId && (Days(p) == 0 || t.Date > DateTimeOffset.Now.AddDays(-Days(p)))).ToList();
+                return new LoyaltyProgramEngine.Actions.TransactionsSumInfo(payments.Sum(t => t.Sum), payments.Count);
+            });
 
         public decimal GetPayFromWalletTransactionsSumOrCount(Guid orderId, ProgramType? programType, Guid? walletId, bool includeHoldSum, out decimal holdSum)
         {
