@@ -489,7 +489,11 @@ namespace LoyaltyProgramEngine
                paymentOperation.IsOffline,
                paymentOperation.NeedVerifyGuest,
                paymentOperation.WalletNotificationType,
-               paymentOperation.ExchangeRate);
+               paymentOperation.ExchangeRate)
+            {
+               SendCustomPush = paymentOperation.SendCustomPush,
+               PushEndpointId = paymentOperation.PushEndpointId
+            };
 
             result.BalanceOperations.Add(paymentInfo);
          }
