@@ -17,7 +17,7 @@ namespace LoyaltyProgramEngine
 	/// Creates the operations of one action of one applied binding: each operation gets the action's
 	/// id and the binding's campaign; operations on order items change those items' sums in the context.
 	/// </summary>
-	public class OperationFactory : IPaymentOperationFactory
+	public partial class OperationFactory : IPaymentOperationFactory
 	{
 		private readonly ILoyaltyContext context;
 		private readonly ICheckedActionConditionsBinding binding;

@@ -66,6 +66,11 @@ namespace Brarovo.Framework.Common
             return values.Contains(value);
         }
 
+        public static bool NotIn<T>(this T value, params T[] values)
+        {
+            return !values.Contains(value);
+        }
+
         public static IReadOnlyCollection<T> AsReadOnly<T>(this IList<T> items)
         {
             return new ReadOnlyCollection<T>(items);

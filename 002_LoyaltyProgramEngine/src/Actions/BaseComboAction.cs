@@ -1,4 +1,3 @@
-using braratro.Rms.Common.Enums.Actions;
 using jalneLio.Common.Enums;
 using Newtonsoft.Json;
 using Brarovo.Framework.Common;
@@ -20,9 +19,9 @@ namespace LoyaltyProgramEngine.Actions
          if (settings.CategoryId == Guid.Empty)
             settings.CategoryId = null;
 
-         // When a combo-wide price modification is set, per-product amounts are cleared so only
-         // the combo-level one applies.
-         if (settings.PriceModificationType != PriceModificationType.None)
+         // Per-product amounts add to a fixed combo price only; under any other price type they
+         // are cleared so only the combo-level one applies.
+         if (settings.PriceModificationType != ComboPriceModificationType.FixedPrice)
          {
             foreach (var product in settings.Groups.SelectMany(g => g.Products))
             {

@@ -1,4 +1,9 @@
 using System;
+using System.Collections.Generic;
+using LoyaltyProgramEngine.Conditions;
+using LoyaltyProgramEngine.Context;
+using LoyaltyProgramEngine.Context.Action;
+using LoyaltyProgramEngine.Operations;
 
 namespace LoyaltyProgramEngine.Actions
 {
@@ -15,5 +20,30 @@ namespace LoyaltyProgramEngine.Actions
 		/// </summary>
 		public int SendingHour { get; set; }
 		public int? RetryPeriod { get; set; }
+	}
+
+	/// <summary>
+	/// An SMS to the guest, its text from the action's template (applied only as the order is closed).
+	/// </summary>
+	public class SendSmsAction : BaseSendSmsAction, ITimetableAction, IRazorTemplateAction, IAction, ICommonAction
+	{
+		public bool ChangesOrderSum => false;
+
+		public override bool SupportsSplitBill => true;
+
+		public IEnumerable<BaseOperation> GetOperations(IGuestLoyaltyContext context, OperationFactory factory)
+		{
+			var settings = InternalSettings.CurrentSettings;
+			if (context.GuestId == null)
+				return NoOperations;
+			var operation = factory.CreateSendSmsOperation(context.GetSmsText(settings.SmsText), settings.SmsTtl);
+			return operation == null ? NoOperations : new[] { operation };
+		}
+
+		public int? ProcessingHour => InternalSettings.CurrentSettings.SendingHour;
+
+		public int? RetryPeriod => InternalSettings.CurrentSettings.RetryPeriod;
+
+		public string GetRazorTemplate() => InternalSettings.CurrentSettings.SmsText;
 	}
 }

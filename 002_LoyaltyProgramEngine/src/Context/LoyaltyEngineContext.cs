@@ -19,7 +19,8 @@ using Iesi.Collections.Generic;
 namespace LoyaltyProgramEngine.Context {
 	[Serializable]
 	public class LoyaltyEngineContext : IOrderItemActionContext, ILoyaltyEngineContext, IGuestLoyaltyContext, ICertificateLoyaltyContext,
-		ILoyaltyContext, IOrderActionContext, ICounterContext, IChequeCounterContext, IOverdraftContext, IGuestCounterLoyaltyContext, IOrderConditionContext {
+		ILoyaltyContext, IOrderActionContext, ICounterContext, IChequeCounterContext, IOverdraftContext, IGuestCounterLoyaltyContext, IOrderConditionContext,
+		IManualConditionsContext {
 		public const string LoggerName = "LoyaltyProgramEngine";
 
 		public const string LoyaltyTraceLoggerName = "LoyaltyTrace";

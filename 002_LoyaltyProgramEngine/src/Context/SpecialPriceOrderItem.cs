@@ -1,10 +1,18 @@
 namespace LoyaltyProgramEngine.Context
 {
 	/// <summary>
-	/// Minimal declaration of an order item under a special price: the member the helpers read.
+	/// An order item portion a special price may go to, with what it costs before it.
 	/// </summary>
 	public class SpecialPriceOrderItem
 	{
-		public decimal Sum { get; set; }
+		public SpecialPriceOrderItem(LoyaltyOrderItem orderItem)
+		{
+			OrderItem = orderItem;
+			Sum = orderItem.SumForDiscounts;
+		}
+
+		public LoyaltyOrderItem OrderItem { get; }
+
+		public decimal Sum { get; }
 	}
 }

@@ -3,43 +3,32 @@ using System.Collections.Generic;
 using System.Linq;
 using Brarovo.Framework.Common;
 using Brarovo.Framework.Common.Currency;
+using LoyaltyProgramEngine.Actions.BaseCombo;
 using LoyaltyProgramEngine.Context;
 
-namespace LoyaltyProgramEngine.Actions.Combo
+namespace LoyaltyProgramEngine.Actions.Calculator
 {
-    /// <summary>
-    /// Расчитывает цены блюд в скидаемом комбо.
-    /// </summary>
-    internal interface IComboPriceCalculator
-    {
-        /// <summary>
-        /// Получить цены блюд в скидаемом комбо.
-        /// </summary>
-        /// <param name="comboGroups">Данные о блюдах по комбо-группам.</param>
-        /// <param name="incorrectGroups">Список id комбо-групп в которых содержатся блюда не соответствующие условиям акции.</param>
-        /// <param name="isAbsolutePrice">Ключ, сигнализиирующий, что данный комбо объект является AbsolutePrice</param>
-        /// <returns>Новые цены блюд</returns>
-        Dictionary<OrderItem, decimal> CheckAndGetPrices(Dictionary<Guid, OrderItem[]> comboGroups, out Guid[] incorrectGroups, bool isAbsolutePrice);
-    }
     /// <summary>
     /// Базовый класс для Калькуляторов скидаемой цены для комбо.
     /// </summary>
     internal abstract class ComboPriceCalculator : IComboPriceCalculator
     {
-        protected readonly ComboActionSettings Settings;
+        protected readonly IComboActionSettings Settings;
         private readonly decimal minDenomination;
+        private readonly int decimalPartLength;
 
-        protected ComboPriceCalculator(ComboActionSettings settings, decimal minDenomination)
+        protected ComboPriceCalculator(IComboActionSettings settings, decimal minDenomination, int decimalPartLength)
         {
             Settings = settings;
             this.minDenomination = minDenomination;
+            this.decimalPartLength = decimalPartLength;
         }
 
         /// <summary>
         /// Returns new prices only when every configured group is matched. Otherwise it returns an
         /// empty dictionary and lists the failing group ids in incorrectGroups.
         /// </summary>
-        public Dictionary<OrderItem, decimal> CheckAndGetPrices(Dictionary<Guid, OrderItem[]> comboGroups, out Guid[] incorrectGroups, bool isAbsolutePrice)
+        public Dictionary<OrderItem, decimal> CheckAndGetPrices(Dictionary<Guid, OrderItem[]> comboGroups, out Guid[] incorrectGroups, bool isAbsolutePrice, string comboSize = null)
         { 
             var incorrectGroupsIds = new List<Guid>();
             // The reference quantity is taken from the first entry of comboGroups, so an empty
@@ -78,7 +67,7 @@ namespace LoyaltyProgramEngine.Actions.Combo
                         dishes.Where(
                             moi => moi.Type == OrderItem.OrderItemType.Modifier && moi.ParentId == orderItem.Id ||
                                    moi.Type == OrderItem.OrderItemType.CommonModifier);
-                    var satisfyingProductSettings = group.Products.Where(s => ComboAction.Satisfies(s, orderItem, modifiers)).ToArray();
+                    var satisfyingProductSettings = group.Products.Where(s => ComboAction.Satisfies(s, orderItem, modifiers, comboSize)).ToArray();
                     
                     // если подходящих продуктов не нашлось - комбо нет
                     if (!satisfyingProductSettings.Any())
@@ -124,10 +113,11 @@ namespace LoyaltyProgramEngine.Actions.Combo
 
             // Every computed price is rounded with RoundNext to the currency's minimal
             // denomination, so the prices summed back may differ slightly from the target.
-            var rounder = new PriceRounder(minDenomination);
+            // Without a denomination the prices are rounded to the currency's decimal places.
+            var rounder = new PriceRounder(minDenomination, 0);
             return
-                GetPrices(comboItems, totalComboGroupAmount, isAbsolutePrice)
-                    .ToDictionary(kv => kv.Key, kv => rounder.RoundNext(kv.Value));
+                GetPrices(comboItems, totalComboGroupAmount, isAbsolutePrice, comboSize)
+                    .ToDictionary(kv => kv.Key, kv => minDenomination > 0 ? rounder.RoundNext(kv.Value) : Math.Round(kv.Value, decimalPartLength));
         }
 
         /// <summary>
@@ -136,7 +126,7 @@ namespace LoyaltyProgramEngine.Actions.Combo
         /// <param name="comboItems">Данные о блюдах в комбо.</param>
         /// <param name="isAbsolutePrice">Ключ, сигнализирующий, что данный комбо объект является AbsolutePrice</param>
         /// <returns>Новые цены блюд</returns>
-        protected abstract Dictionary<OrderItem, decimal> GetPrices(ICollection<OrderItemInCombo> comboItems, decimal amount, bool isAbsolutePrice);
+        protected abstract Dictionary<OrderItem, decimal> GetPrices(ICollection<OrderItemInCombo> comboItems, decimal amount, bool isAbsolutePrice, string comboSize = null);
 
         /// <summary>
         /// Pairs an order item with the combo product setting it was matched to. Modifiers take the
@@ -144,7 +134,7 @@ namespace LoyaltyProgramEngine.Actions.Combo
         /// </summary>
         protected class OrderItemInCombo
         {
-            public OrderItemInCombo(OrderItem orderItem, ComboProduct origin)
+            public OrderItemInCombo(OrderItem orderItem, IComboProduct origin)
             {
                 OrderItem = orderItem;
                 Origin = origin;
@@ -152,7 +142,7 @@ namespace LoyaltyProgramEngine.Actions.Combo
 
             public OrderItem OrderItem { get; }
 
-            public ComboProduct Origin { get; }
+            public IComboProduct Origin { get; }
         }
     }
 }

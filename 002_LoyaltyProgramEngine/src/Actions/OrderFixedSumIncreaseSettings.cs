@@ -1,0 +1,9 @@
+namespace LoyaltyProgramEngine.Actions
+{
+	public sealed class OrderFixedSumIncreaseSettings : IActionConditionSettings
+	{
+		public decimal IncreaseSum { get; set; }
+
+		public override string ToString() => $"+{IncreaseSum}";
+	}
+}
