@@ -62,7 +62,7 @@ namespace Examples
             var orderJson = input["order"];
             var items = orderJson["items"].Select(i => new OrderItem(
                 i["modifierOf"] == null ? OrderItem.OrderItemType.ProductItem : OrderItem.OrderItemType.Modifier,
-                (Guid)i["id"], (Guid?)i["modifierOf"], null, (string)i["code"], (string)i["name"], (string)i["category"],
+                (Guid)i["id"], (Guid?)i["modifierOf"], ComboInformation(i["combo"]), (string)i["code"], (string)i["name"], (string)i["category"],
                 (string)i["size"], (decimal)i["amount"], (decimal)i["sum"], null, null, null,
                 (decimal?)i["paidByBonuses"] ?? 0, (decimal?)i["paidByMoneyWallet"] ?? 0, false)).ToList();
             var order = new Order((Guid)orderJson["id"], AuthType.CardNumber, null, items, DateTimeOffset.Now, null,
@@ -91,7 +91,7 @@ namespace Examples
                 var wallet = wallets.Wallets.FirstOrDefault(w => w.Id == walletId);
                 var program = wallet == null ? null : new ProgramInfo(wallet.Id, wallet.ProgramName, null, null);
                 var campaign = new MarketingCampaignInfo((Guid)c["id"], (string)c["name"], program, walletId);
-                var actions = c["actions"].Select(a => CreateAction((string)a["type"], a["settings"].ToString())).ToList();
+                var actions = c["actions"].Select(a => CreateAction((string)a["type"], a["settings"].ToString(), (Guid?)a["id"])).ToList();
                 return new ActionConditionsBinding(Guid.NewGuid(), actions, new List<ICondition>(), (bool?)c["stopFurtherExecution"] ?? false, campaign, index);
             }).ToList();
 
@@ -109,12 +109,18 @@ namespace Examples
         }
 
         /// <summary>
+        /// The combo an order item was put into: the combo, its source (the combo action) and group.
+        /// </summary>
+        private static OrderItem.ComboItemInformation ComboInformation(JToken combo) => combo == null ? null :
+            new OrderItem.ComboItemInformation((Guid)combo["id"], (Guid)combo["source"], (Guid)combo["group"], (string)combo["size"]);
+
+        /// <summary>
         /// An action by its type name without the "Action" suffix, with its settings from JSON.
         /// </summary>
-        public static IAction CreateAction(string type, string settingsJson)
+        public static IAction CreateAction(string type, string settingsJson, Guid? id = null)
         {
             var action = (IAction)Activator.CreateInstance(ActionConditionsTypesContainer.Instance.BaseActions[type]);
-            action.Id = Guid.NewGuid();
+            action.Id = id ?? Guid.NewGuid();
             action.Settings.FromString(settingsJson);
             return action;
         }
@@ -141,6 +147,7 @@ namespace Examples
         public DiscountsMode DiscountsMode = DiscountsMode.None;
         public bool IsLoyaltyTraceEnabled;
         public bool IsClosingOrder;
+        public ILoyaltyEnginePrintService PrintService = new EmptyLoyaltyEnginePrintService();
 
         public LoyaltyEngineContext Create()
         {
@@ -148,7 +155,7 @@ namespace Examples
                 UserWalletCounters, ActivatedManualConditions, Organization, Order, Bindings, OverdraftBindings,
                 DaldeZaLogManager.GetLogger(typeof(LoyaltyEngine)), DaldeZaLogManager.GetLogger(typeof(LoyaltyEngineContext)),
                 new HashSet<Coupon>(), Guest, null, CampaignsAvailableForPayment, ChequeGenerationMode, DiscountsMode,
-                () => new OfflineStatus(false), null, null, new EmptyLoyaltyEnginePrintService(), reason => { },
+                () => new OfflineStatus(false), null, null, PrintService, reason => { },
                 IsLoyaltyTraceEnabled, false, false, IsClosingOrder, new Dictionary<Guid, decimal>());
         }
     }

@@ -558,7 +558,8 @@ namespace LoyaltyProgramEngine
                   orderFixedSumChangeOperation.ActionId,
                   orderFixedSumChangeOperation.OrderId)
                {
-                  MarketingCampaignId = orderFixedSumChangeOperation.MarketingCampaignId
+                  MarketingCampaignId = orderFixedSumChangeOperation.MarketingCampaignId,
+                  MarketingCampaignName = orderFixedSumChangeOperation.MarketingCampaignName
                };
                processedOperations.Add(op);
             }

@@ -50,7 +50,7 @@ namespace Tests.Loyalty
             Assert.Equal(18m, wallet["Bonus club"]);
             Assert.Single(result.Operations.OfType<ResetBalanceOperation>());
             Assert.Single(result.Operations.OfType<ChangeGuestCategoryOperation>());
-            Assert.Equal(250m, Assert.Single(result.DiscountMarketingCampaigns).TotalDiscount);
+            Assert.Equal(250m, result.DiscountMarketingCampaigns.Single(c => c.Name == "Cake for stamps").TotalDiscount);
             Assert.Equal(new[] { -2m, 18m }, result.BalanceOperations.OfType<RefillWalletInfo>().Select(i => i.Sum).OrderBy(s => s));
         }
 
@@ -63,8 +63,8 @@ namespace Tests.Loyalty
 
             var result = LoyaltyEngine.GetLoyaltyResult(context);
 
-            // 5% of 760 less the 250 cake given for free.
-            Assert.Equal(25.5m, result.Operations.OfType<AddMoneyInWalletOperation>().Single(o => o.Sum > 0).Sum);
+            // 5% of 1330 less the 250 cake given for free and the 120 off the burger menu.
+            Assert.Equal(48m, result.Operations.OfType<AddMoneyInWalletOperation>().Single(o => o.Sum > 0).Sum);
         }
 
         [Fact]
@@ -165,10 +165,10 @@ namespace Tests.Loyalty
 
             var parts = result.Operations.OfType<FixedSumDiscountOperation>().ToList();
             Assert.Empty(result.Operations.OfType<OrderFixedSumChangeOperation>());
-            Assert.Equal(4, parts.Count);
+            Assert.Equal(7, parts.Count);
             Assert.Equal(100m, parts.Sum(p => p.DiscountSum));
             Assert.All(parts, p => Assert.Equal(decimal.Round(p.DiscountSum, 2), p.DiscountSum));
-            Assert.Equal(32.89m, parts.Single(p => p.OrderItemId == Cake).DiscountSum);
+            Assert.Equal(18.80m, parts.Single(p => p.OrderItemId == Cake).DiscountSum);
             Assert.Equal(100m, result.DiscountMarketingCampaigns.Single().TotalDiscount);
         }
 
