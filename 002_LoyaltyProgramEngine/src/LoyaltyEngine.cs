@@ -562,7 +562,8 @@ namespace LoyaltyProgramEngine
                   orderFixedSumChangeOperation.ActionId,
                   orderFixedSumChangeOperation.OrderId)
                {
-                  MarketingCampaignId = orderFixedSumChangeOperation.MarketingCampaignId
+                  MarketingCampaignId = orderFixedSumChangeOperation.MarketingCampaignId,
+                  MarketingCampaignName = orderFixedSumChangeOperation.MarketingCampaignName
                };
                processedOperations.Add(op);
             }

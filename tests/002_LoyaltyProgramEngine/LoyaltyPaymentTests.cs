@@ -12,6 +12,7 @@ using LoyaltyProgramEngine.Context;
 using LoyaltyProgramEngine.Context.Action;
 using LoyaltyProgramEngine.Operations;
 using LoyaltyProgramEngine.WalletOperations;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Tests.Loyalty
@@ -19,15 +20,24 @@ namespace Tests.Loyalty
     /// <summary>
     /// Payments from the wallet and from a certificate on the example order: after the free cake it
     /// costs 510 (two lattes at 180 with a syrup at 30 each, water at 90); the bonus wallet holds 420.
+    /// The burger menu and the order discount are left out of it.
     /// </summary>
     public class LoyaltyPaymentTests
     {
-        private static readonly string Input = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "loyalty.json"));
+        private static readonly string Input = WithoutComboAndOrderDiscount(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "loyalty.json")));
         private static readonly Guid Latte = new Guid("5f7c2a1e-0000-4000-8000-0000000000a2");
         private static readonly Guid Syrup = new Guid("5f7c2a1e-0000-4000-8000-0000000000a3");
         private static readonly Guid Water = new Guid("5f7c2a1e-0000-4000-8000-0000000000a4");
         private static readonly Guid Stamps = new Guid("5f7c2a1e-0000-4000-8000-0000000000d2");
         private static readonly Guid BonusUserWallet = new Guid("5f7c2a1e-0000-4000-8000-0000000000e1");
+
+        private static string WithoutComboAndOrderDiscount(string json)
+        {
+            var input = JObject.Parse(json);
+            input["order"]["items"].Where(i => i["combo"] != null).ToList().ForEach(i => i.Remove());
+            input["campaigns"].Where(c => (string)c["name"] == "Burger menu" || (string)c["name"] == "Fifty off the order").ToList().ForEach(c => c.Remove());
+            return input.ToString();
+        }
 
         private LoyaltyResult result;
         private List<FailedPaymentReason> failed;
