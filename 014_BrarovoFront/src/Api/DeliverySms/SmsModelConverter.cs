@@ -75,7 +75,7 @@ namespace Brarovo.Front.Api.DeliverySms
                delivery.PrintTime,
                delivery.SendTime,
                delivery.ActualDeliverTime,
-               delivery.ConfirmTime,
+               delivery.DeliveryCloseTime,
                delivery.PredictedCookingCompleteTime,
                delivery.PredictedDeliveryTime,
                delivery.Duration,

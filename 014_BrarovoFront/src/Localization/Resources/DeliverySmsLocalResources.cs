@@ -8,7 +8,7 @@
 // </auto-generated>
 //------------------------------------------------------------------------------
 
-namespace Brarovo.Front.Localization.Resources {
+namespace Brarovo.Front.Api.DeliverySms.Resources {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "12.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
@@ -21,7 +21,7 @@ namespace Brarovo.Front.Localization.Resources {
         /// </summary>
         public static string DeliverySmsPluginCrashedFrontErrorMessage {
             get {
-                return global::Brarovo.Front.Localization.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("DeliverySmsPluginCrashedFrontErrorMessage");
+                return global::Brarovo.Front.Api.DeliverySms.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("DeliverySmsPluginCrashedFrontErrorMessage");
             }
         }
         
@@ -30,7 +30,7 @@ namespace Brarovo.Front.Localization.Resources {
         /// </summary>
         public static string ReducedAddressBuildingFormat {
             get {
-                return global::Brarovo.Front.Localization.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressBuildingFormat");
+                return global::Brarovo.Front.Api.DeliverySms.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressBuildingFormat");
             }
         }
         
@@ -39,7 +39,7 @@ namespace Brarovo.Front.Localization.Resources {
         /// </summary>
         public static string ReducedAddressCityFormat {
             get {
-                return global::Brarovo.Front.Localization.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressCityFormat");
+                return global::Brarovo.Front.Api.DeliverySms.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressCityFormat");
             }
         }
         
@@ -48,7 +48,7 @@ namespace Brarovo.Front.Localization.Resources {
         /// </summary>
         public static string ReducedAddressFlatFormat {
             get {
-                return global::Brarovo.Front.Localization.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressFlatFormat");
+                return global::Brarovo.Front.Api.DeliverySms.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressFlatFormat");
             }
         }
         
@@ -57,7 +57,7 @@ namespace Brarovo.Front.Localization.Resources {
         /// </summary>
         public static string ReducedAddressHouseFormat {
             get {
-                return global::Brarovo.Front.Localization.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressHouseFormat");
+                return global::Brarovo.Front.Api.DeliverySms.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressHouseFormat");
             }
         }
         
@@ -66,7 +66,7 @@ namespace Brarovo.Front.Localization.Resources {
         /// </summary>
         public static string ReducedAddressStreetFormat {
             get {
-                return global::Brarovo.Front.Localization.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressStreetFormat");
+                return global::Brarovo.Front.Api.DeliverySms.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressStreetFormat");
             }
         }
         
@@ -75,7 +75,7 @@ namespace Brarovo.Front.Localization.Resources {
         /// </summary>
         public static string ReducedAddressStringViewFormat {
             get {
-                return global::Brarovo.Front.Localization.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressStringViewFormat");
+                return global::Brarovo.Front.Api.DeliverySms.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("ReducedAddressStringViewFormat");
             }
         }
         
@@ -84,7 +84,7 @@ namespace Brarovo.Front.Localization.Resources {
         /// </summary>
         public static string DeliverySms {
             get {
-                return global::Brarovo.Front.Localization.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("DeliverySms");
+                return global::Brarovo.Front.Api.DeliverySms.Resources.DeliverySmsLocalResources.Localizer.GetStringFromResources("DeliverySms");
             }
         }
     }
