@@ -12,6 +12,9 @@ namespace Examples
         {
             ["upgrade"] = UpgradeExample.Run,
             ["contracts"] = ContractsExample.Run,
+            ["installer"] = InstallerExample.Run,
+            ["datalayer"] = DataLayerExample.Run,
+            ["plugin-api"] = PluginApiExample.Run,
         };
 
         public static int Main(string[] args)
