@@ -21,12 +21,21 @@ namespace FrontHost
 		/// </summary>
 		public static int Main(string[] args)
 		{
-			if (args.Length != 1)
+			if (args.Length != 1 && args.Length != 2)
 			{
-				Console.Error.WriteLine("usage: FrontHost.exe <plugin assembly>");
+				Console.Error.WriteLine("usage: FrontHost.exe <plugin assembly> [delivery script]");
 				return 2;
 			}
 			var host = new Host(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PluginData"));
+			if (args.Length == 2)
+			{
+				var script = new DeliveryScript(host, args[1]);
+				host.Started += () => new Thread(() =>
+				{
+					script.Play();
+					host.RequestShutdown("delivery script played");
+				}).Start();
+			}
 			Console.CancelKeyPress += (sender, e) =>
 			{
 				e.Cancel = true;
@@ -49,6 +58,11 @@ namespace FrontHost
 			Operations = new HostOperations();
 			Integration = new HostIntegration(dataDirectory, Screen);
 		}
+
+		/// <summary>
+		/// Raised once the plugin is created.
+		/// </summary>
+		public event Action Started;
 
 		public HostNotifications Notifications { get; } = new HostNotifications();
 		public HostOperations Operations { get; }
@@ -76,6 +90,7 @@ namespace FrontHost
 			Initialize(pluginType);
 			Log.Info("Starting plugin " + pluginType.FullName);
 			var plugin = (IFrontPlugin)Activator.CreateInstance(pluginType);
+			Started?.Invoke();
 			shutdownRequested.Wait();
 			plugin.Dispose();
 			Log.Info("Plugin " + pluginType.FullName + " stopped.");

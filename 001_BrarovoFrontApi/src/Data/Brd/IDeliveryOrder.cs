@@ -70,8 +70,12 @@ namespace Brarovo.Front.Api.Data.Brd
 	public enum DeliverySmsSendingEventType
 	{
 		AddedNewOrderToGroup,
+		Unconfirmed,
 		Accepted,
 		CookingStarted,
+		CookingCompleted,
+		Waiting,
+		OnWay,
 		ReadyForServe,
 		OrderFinished,
 		DeliveryOrderRemoved
