@@ -20,7 +20,7 @@ namespace FrontHost
 		/// <summary>
 		/// The plugin waits 3 s for related data before it reads a changed order: each change gets this long.
 		/// </summary>
-		private static readonly TimeSpan ChangeTime = TimeSpan.FromSeconds(3.5);
+		private static readonly TimeSpan ChangeTime = TimeSpan.FromSeconds(4);
 
 		private readonly Host host;
 		private readonly XElement[] steps;

@@ -18,6 +18,7 @@ namespace FrontHost
 	{
 		/// <summary>
 		/// FrontHost.exe &lt;plugin assembly&gt;: runs the plugin until it asks to shut down or Ctrl+C.
+		/// With a delivery script (see DeliveryScript), it plays the script's delivery work and then shuts down.
 		/// </summary>
 		public static int Main(string[] args)
 		{

@@ -23,7 +23,7 @@ namespace RazorEngine.Configuration
         public bool Debug { get; set; }
 
         /// <summary>
-        /// Loads compiled templates from memory and leaves no temporary files behind (incompatible with Debug).
+        /// Asks that no temporary file stay locked; this service always loads compiled templates from memory.
         /// </summary>
         public bool DisableTempFileLocking { get; set; }
     }
