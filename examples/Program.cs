@@ -15,6 +15,9 @@ namespace Examples
             ["installer"] = InstallerExample.Run,
             ["datalayer"] = DataLayerExample.Run,
             ["plugin-api"] = PluginApiExample.Run,
+            ["loyalty"] = LoyaltyExample.Run,
+            ["loyalty-order"] = OrderLoyaltyExample.Run,
+            ["hostconfig"] = HostConfigExample.Run,
         };
 
         public static int Main(string[] args)
