@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using LoyaltyProgramEngine.Context;
+using LoyaltyProgramEngine.Context.Action;
 using LoyaltyProgramEngine.Operations;
 using LoyaltyProgramEngine.Razor.Models;
 

@@ -65,6 +65,18 @@ namespace LoyaltyProgramEngine.Properties {
             }
         }
         
+        public static string AuthGuestByCard {
+            get {
+                return ResourceManager.GetString("AuthGuestByCard", resourceCulture);
+            }
+        }
+        
+        public static string AuthGuestByPhone {
+            get {
+                return ResourceManager.GetString("AuthGuestByPhone", resourceCulture);
+            }
+        }
+        
         public static string CertificateShouldNotBeEmptyFormat {
             get {
                 return ResourceManager.GetString("CertificateShouldNotBeEmptyFormat", resourceCulture);
@@ -290,6 +302,12 @@ namespace LoyaltyProgramEngine.Properties {
         public static string SumCantBeEmptyWithCurrentPeriodicity {
             get {
                 return ResourceManager.GetString("SumCantBeEmptyWithCurrentPeriodicity", resourceCulture);
+            }
+        }
+        
+        public static string TemplateCompilationExceptionMessage {
+            get {
+                return ResourceManager.GetString("TemplateCompilationExceptionMessage", resourceCulture);
             }
         }
         

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using daldeZa.Common;
+using jalneLio.Common;
 using jalneLio.Common.Logging;
 using LoyaltyProgramEngine.Context;
 using LoyaltyProgramEngine.Context.OperatorInterfaces;
@@ -70,7 +71,7 @@ namespace LoyaltyProgramEngine.Razor
 
 			try
 			{
-				CompileTemplate(templateText, modelType);
+				CompileTemplate(AppendInherits(WebUtility.HtmlDecode(templateText), modelType), modelType);
 			}
 			catch (Exception)
 			{
@@ -79,11 +80,13 @@ namespace LoyaltyProgramEngine.Razor
 			return null;
 		}
 
+		/// <summary>
+		/// Compiles the text as it is: the callers decode it and prepend the inherits line first, so
+		/// HTML-escaped Razor (for example from an editor) compiles as code, and decoded only once.
+		/// </summary>
 		private string CompileTemplate(string template, Type modelType)
 		{
-			// Decoding happens before the inherits line is prepended, so HTML-escaped Razor (for
-			// example from an editor) compiles as code.
-			var templateToCompile = AppendInherits(WebUtility.HtmlDecode(template), modelType);
+			var templateToCompile = template;
 			// A fresh id per compile means the engine never sees the same id twice; reuse comes
 			// only from the cache above.
 			var templateId = Guid.NewGuid().ToString();
@@ -168,8 +171,8 @@ namespace LoyaltyProgramEngine.Razor
 			try
 			{
 				var modelType = model.GetType();
-				// The decoded, inherits-prefixed text is both the cache key and the text reported
-				// on failure, so it must match what CompileTemplate builds.
+				// The decoded, inherits-prefixed text is the cache key, the text compiled and the text
+				// reported on failure.
 				var templateToRun = AppendInherits(WebUtility.HtmlDecode(template), modelType);
 				var templateId = templatesCache[new TemplateCacheKey(templateToRun, modelType)];
 				return RunTemplate<T>(model, templateToRun, templateId);

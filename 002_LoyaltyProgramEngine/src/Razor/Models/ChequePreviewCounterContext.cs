@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using LoyaltyProgramEngine.Actions;
+using LoyaltyProgramEngine.Conditions;
 using LoyaltyProgramEngine.Context;
-using LoyaltyProgramEngine.Context.Counter;
+using jalneLio.Common.Enums;
 
 namespace LoyaltyProgramEngine.Razor.Models
 {
@@ -43,5 +44,16 @@ namespace LoyaltyProgramEngine.Razor.Models
 			return 0;
 		}
 
+		public CounterPeriodsMask PeriodsToLogOrderSums => CounterPeriodsMask.None;
+
+		public bool AreCustomCountersEnabled()
+		{
+			return false;
+		}
+
+		public bool IsCustomCounterReady(OrderHistoryPeriod period)
+		{
+			return false;
+		}
 	}
 }

@@ -27,6 +27,10 @@ namespace LoyaltyProgramEngine.Razor.Models
                     return Data.AuthType.CardNumber;
                 case AuthType.Phone:
                     return Data.AuthType.Phone;
+                case AuthType.Certificate:
+                    return Data.AuthType.Certificate;
+                case AuthType.Email:
+                    return Data.AuthType.Email;
                 default:
                     throw new ArgumentOutOfRangeException(string.Format("Unexpected authType: {0}", authType));
             }
@@ -76,6 +80,8 @@ namespace LoyaltyProgramEngine.Razor.Models
                     return Data.DeliveryType.Delivery;
                 case DeliveryType.SelfPickup:
                     return Data.DeliveryType.SelfPickup;
+                case DeliveryType.Common:
+                    return Data.DeliveryType.Common;
                 default:
                     throw new InvalidEnumArgumentException("deliveryType", (int)deliveryType, typeof(DeliveryType));
             }
@@ -107,16 +113,16 @@ namespace LoyaltyProgramEngine.Razor.Models
         /// Converts the opposite way to the converters above: from the template enum to the
         /// engine's counter enum.
         /// </summary>
-        public static Context.Counter.CounterMetric Convert(this Razor.Models.Data.CounterMetric counterMetric)
+        public static jalneLio.Common.Enums.CounterMetric Convert(this Razor.Models.Data.CounterMetric counterMetric)
         {
             switch (counterMetric)
             {
                 case Data.CounterMetric.OrdersCount:
-                    return Context.Counter.CounterMetric.OrdersCount;
+                    return jalneLio.Common.Enums.CounterMetric.OrdersCount;
                 case Data.CounterMetric.OrdersSum:
-                    return Context.Counter.CounterMetric.OrdersSum;
+                    return jalneLio.Common.Enums.CounterMetric.OrdersSum;
                 case Data.CounterMetric.PayFromWallet:
-                    return Context.Counter.CounterMetric.PayFromWallet;
+                    return jalneLio.Common.Enums.CounterMetric.PayFromWallet;
                 default:
                     throw new InvalidEnumArgumentException("counterMetric", (int)counterMetric, typeof(Data.CounterMetric));
             }
@@ -126,26 +132,26 @@ namespace LoyaltyProgramEngine.Razor.Models
         /// WeekBegin and MonthBegin are separate members from Week and Month. Each of the eight
         /// periods must map to its own engine value.
         /// </summary>
-        public static Context.Counter.CounterPeriod Convert(this Razor.Models.Data.CounterPeriod counterPeriod)
+        public static jalneLio.Common.Enums.CounterPeriod Convert(this Razor.Models.Data.CounterPeriod counterPeriod)
         {
             switch (counterPeriod)
             {
                 case Data.CounterPeriod.AllTime:
-                    return Context.Counter.CounterPeriod.AllTime;
+                    return jalneLio.Common.Enums.CounterPeriod.AllTime;
                 case Data.CounterPeriod.Day:
-                    return Context.Counter.CounterPeriod.Day;
+                    return jalneLio.Common.Enums.CounterPeriod.Day;
                 case Data.CounterPeriod.Week:
-                    return Context.Counter.CounterPeriod.Week;
+                    return jalneLio.Common.Enums.CounterPeriod.Week;
                 case Data.CounterPeriod.Month:
-                    return Context.Counter.CounterPeriod.Month;
+                    return jalneLio.Common.Enums.CounterPeriod.Month;
                 case Data.CounterPeriod.Quarter:
-                    return Context.Counter.CounterPeriod.Quarter;
+                    return jalneLio.Common.Enums.CounterPeriod.Quarter;
                 case Data.CounterPeriod.Year:
-                    return Context.Counter.CounterPeriod.Year;
+                    return jalneLio.Common.Enums.CounterPeriod.Year;
                 case Data.CounterPeriod.WeekBegin:
-                    return Context.Counter.CounterPeriod.WeekBegin;
+                    return jalneLio.Common.Enums.CounterPeriod.WeekBegin;
                 case Data.CounterPeriod.MonthBegin:
-                    return Context.Counter.CounterPeriod.MonthBegin;
+                    return jalneLio.Common.Enums.CounterPeriod.MonthBegin;
                 default:
                     throw new InvalidEnumArgumentException("counterPeriod", (int)counterPeriod, typeof(Data.CounterPeriod));
             }

@@ -4,9 +4,12 @@ using System.Text;
 using LoyaltyProgramEngine.Actions;
 using LoyaltyProgramEngine.Actions.Skif;
 using LoyaltyProgramEngine.Context;
-using LoyaltyProgramEngine.Models;
 using LoyaltyProgramEngine.Razor.Models.Data;
 using Brarovo.Framework.Common;
+using Organization = LoyaltyProgramEngine.Razor.Models.Data.Organization;
+using Order = LoyaltyProgramEngine.Razor.Models.Data.Order;
+using Delivery = LoyaltyProgramEngine.Razor.Models.Data.Delivery;
+using Guest = LoyaltyProgramEngine.Razor.Models.Data.Guest;
 
 namespace LoyaltyProgramEngine.Razor.Models.Cheques
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using jalneLio.Common.Logging;
 using LoyaltyProgramEngine.Context;
-using LoyaltyProgramEngine.Context.Counter;
+using jalneLio.Common.Enums;
 using LoyaltyProgramEngine.Helpers;
 using LoyaltyProgramEngine.Razor.Models.Data;
 using Brarovo.Framework.Common;
@@ -64,7 +64,7 @@ namespace LoyaltyProgramEngine.Razor.Models.Cheques {
 		/// when the metric is unsupported. Because that 0 is cached too, a template cannot tell "no
 		/// data" from a real zero.
 		/// </summary>
-		private decimal GetCounter(Context.Counter.CounterMetric counterMetric, Context.Counter.CounterPeriod counterPeriod) {
+		private decimal GetCounter(jalneLio.Common.Enums.CounterMetric counterMetric, jalneLio.Common.Enums.CounterPeriod counterPeriod) {
 			decimal counter = 0;
 			if (Guest == null) {
 				return counter;
@@ -73,10 +73,10 @@ namespace LoyaltyProgramEngine.Razor.Models.Cheques {
 				return counter;
 			}
 			switch (counterMetric) {
-				case Context.Counter.CounterMetric.OrdersCount:
+				case jalneLio.Common.Enums.CounterMetric.OrdersCount:
 					counter = CounterHelper.GetOrdersCount(counterContext, Guest.Id, counterPeriod);
 					break;
-                case Context.Counter.CounterMetric.OrdersSum:
+                case jalneLio.Common.Enums.CounterMetric.OrdersSum:
                     counter = CounterHelper.GetOrdersSum(counterContext, Guest.Id, counterPeriod);		
 					break;
                 default:

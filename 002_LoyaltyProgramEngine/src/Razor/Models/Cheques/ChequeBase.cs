@@ -2,15 +2,17 @@ using Brarovo.Framework.Common;
 using LoyaltyProgramEngine.Context;
 using LoyaltyProgramEngine.Razor.Models.Data;
 using LoyaltyProgramEngine.Operations;
-using LoyaltyProgramEngine.Cheques;
-using LoyaltyProgramEngine.Util;
+using Organization = LoyaltyProgramEngine.Razor.Models.Data.Organization;
+using Order = LoyaltyProgramEngine.Razor.Models.Data.Order;
+using Guest = LoyaltyProgramEngine.Razor.Models.Data.Guest;
+using Certificate = LoyaltyProgramEngine.Razor.Models.Data.Certificate;
 
 namespace LoyaltyProgramEngine.Razor.Models.Cheques
 {
     /// <summary>
     /// Чек-основание на списание
     /// </summary>
-    public abstract class ChequeBase : ChequeAndSmsBase, ICheque
+    public abstract class ChequeBase : ChequeAndSmsWithOrder, ICheque
     {
         /// <summary>
         /// Режим формирования чека (предварительный или фискальный)

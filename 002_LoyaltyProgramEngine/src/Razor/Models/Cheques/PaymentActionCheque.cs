@@ -7,6 +7,11 @@ using LoyaltyProgramEngine.Context;
 using LoyaltyProgramEngine.Operations;
 using LoyaltyProgramEngine.Razor.Models.Data;
 using Brarovo.Framework.Common;
+using Organization = LoyaltyProgramEngine.Razor.Models.Data.Organization;
+using Order = LoyaltyProgramEngine.Razor.Models.Data.Order;
+using Delivery = LoyaltyProgramEngine.Razor.Models.Data.Delivery;
+using Guest = LoyaltyProgramEngine.Razor.Models.Data.Guest;
+using Certificate = LoyaltyProgramEngine.Razor.Models.Data.Certificate;
 
 namespace LoyaltyProgramEngine.Razor.Models.Cheques
 {
@@ -69,7 +74,7 @@ namespace LoyaltyProgramEngine.Razor.Models.Cheques
                 convertContext.NullSafeConvertOrGetConverted(engineContext.Certificate),
                 new PayFromBalanceOperation(convertContext, payFromBalanceOperation, dayLimit, weekLimit, monthLimit),
                 engineContext,
-                engineContext.GetPayFromWalletTransactionsSumOrCount(payFromBalanceOperation.Wallet.ProgramType, payFromBalanceOperation.Wallet.Id));
+                engineContext.GetPayFromWalletTransactionsSumOrCount(payFromBalanceOperation.Wallet.ProgramType, payFromBalanceOperation.Wallet.Id, true, out _));
         }
 
         public static PaymentActionCheque GetChequePreviewStatic(ChequeGenerationMode chequeGenerationMode, IPaymentActionSettings settings, bool isWithGuest = true)

@@ -1,6 +1,5 @@
 using System;
 using LoyaltyProgramEngine.Context;
-using LoyaltyProgramEngine.Extensions;
 using LoyaltyProgramEngine.Helpers;
 using LoyaltyProgramEngine.Razor.Models.Data;
 using Brarovo.Framework.Common;

@@ -15,7 +15,7 @@ namespace LoyaltyProgramEngine.Razor.Models.Cheques {
 		private PaymentActionSms(Organization organization, Order order, Delivery delivery, Guest guest, Certificate certificate, PayFromBalanceOperation operation, ICounterContext counterContext, decimal paymentSum) : base(organization, order, delivery, guest, certificate, operation, counterContext, paymentSum) {
 		}
 
-		public static PaymentActionSms Create(IOrderActionContext engineContext, ConvertContext convertContext, CanPayFromBalanceOperation payFromBalanceOperation) {
+		public static PaymentActionSms Create(IOrderActionContext engineContext, ConvertContext convertContext, CanPayFromBalanceOperation payFromBalanceOperation, decimal? dayLimit, decimal? weekLimit, decimal? monthLimit) {
 			if (convertContext == null) {
 				throw new System.ArgumentNullException("convertContext");
 			}
@@ -34,7 +34,7 @@ namespace LoyaltyProgramEngine.Razor.Models.Cheques {
 			// Only a non-null guest is converted, to avoid converting an absent guest. The payment
 			// sum is read from the context's pay-from-wallet transactions for this wallet, so it
 			// reflects that sum rather than the operation's own pay amount.
-			return new PaymentActionSms(convertContext.ConvertOrGetConverted(engineContext.Organization), convertContext.ConvertOrGetConverted(engineContext.Order), convertContext.NullSafeConvertOrGetConverted(engineContext.Delivery), engineContext.Guest == null ? null : convertContext.ConvertOrGetConverted(engineContext.Guest, engineContext.GetMagnetCards(), engineContext.GetBalanceInfos(true)), convertContext.NullSafeConvertOrGetConverted(engineContext.Certificate), new PayFromBalanceOperation(convertContext, payFromBalanceOperation), engineContext, engineContext.GetPayFromWalletTransactionsSumOrCount(null, payFromBalanceOperation.Wallet.Id));
+			return new PaymentActionSms(convertContext.ConvertOrGetConverted(engineContext.Organization), convertContext.ConvertOrGetConverted(engineContext.Order), convertContext.NullSafeConvertOrGetConverted(engineContext.Delivery), engineContext.Guest == null ? null : convertContext.ConvertOrGetConverted(engineContext.Guest, engineContext.GetMagnetCards(), engineContext.GetBalanceInfos(true)), convertContext.NullSafeConvertOrGetConverted(engineContext.Certificate), new PayFromBalanceOperation(convertContext, payFromBalanceOperation, dayLimit, weekLimit, monthLimit), engineContext, engineContext.GetPayFromWalletTransactionsSumOrCount(null, payFromBalanceOperation.Wallet.Id, true, out _));
 		}
 	}
 }

@@ -2,8 +2,11 @@ using System;
 using System.Text;
 using LoyaltyProgramEngine.Actions;
 using LoyaltyProgramEngine.Context;
-using LoyaltyProgramEngine.Models;
 using LoyaltyProgramEngine.Razor.Models.Data;
+using Organization = LoyaltyProgramEngine.Razor.Models.Data.Organization;
+using Delivery = LoyaltyProgramEngine.Razor.Models.Data.Delivery;
+using Guest = LoyaltyProgramEngine.Razor.Models.Data.Guest;
+using Certificate = LoyaltyProgramEngine.Razor.Models.Data.Certificate;
 
 namespace LoyaltyProgramEngine.Razor.Models.Cheques
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using LoyaltyProgramEngine.Context;
-using LoyaltyProgramEngine.Extensions;
 using LoyaltyProgramEngine.Helpers;
 using LoyaltyProgramEngine.Razor.Models.Data;
 using RazorEngine.Text;

@@ -2,8 +2,10 @@ using Brarovo.Framework.Common;
 using LoyaltyProgramEngine.Context;
 using LoyaltyProgramEngine.Razor.Models.Data;
 using LoyaltyProgramEngine.Operations;
-using LoyaltyProgramEngine.Cheques;
-using LoyaltyProgramEngine.Util;
+using Organization = LoyaltyProgramEngine.Razor.Models.Data.Organization;
+using Order = LoyaltyProgramEngine.Razor.Models.Data.Order;
+using Delivery = LoyaltyProgramEngine.Razor.Models.Data.Delivery;
+using Guest = LoyaltyProgramEngine.Razor.Models.Data.Guest;
 
 namespace LoyaltyProgramEngine.Razor.Models.Cheques
 {

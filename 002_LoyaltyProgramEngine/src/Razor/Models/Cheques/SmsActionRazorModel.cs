@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using LoyaltyProgramEngine.Context;
 using LoyaltyProgramEngine.Razor.Models.Data;
+using MagnetCard = LoyaltyProgramEngine.Context.MagnetCard;
 
 namespace LoyaltyProgramEngine.Razor.Models.Cheques {
 

@@ -63,8 +63,8 @@ namespace LoyaltyProgramEngine.Razor.Models.Data
             context.Register(delivery, this);
 
             DeliveryDate = delivery.DeliveryDate;
-            // Throws InvalidEnumArgumentException for a delivery type other than Delivery or
-            // SelfPickup.
+            // Throws InvalidEnumArgumentException for a delivery type other than Delivery,
+            // SelfPickup or Common.
             DeliveryType = delivery.DeliveryType.Convert();
             // The text fields are RawString, so templates print them without HTML encoding.
             MarketingSource = new RawString(delivery.MarketingSource);

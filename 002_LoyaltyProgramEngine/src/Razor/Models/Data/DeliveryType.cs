@@ -6,6 +6,7 @@ namespace LoyaltyProgramEngine.Razor.Models.Data
 	public enum DeliveryType
 	{
 		Delivery,
-		SelfPickup
+		SelfPickup,
+		Common
 	}
 }

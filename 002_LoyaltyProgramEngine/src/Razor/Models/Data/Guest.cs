@@ -91,7 +91,7 @@ namespace LoyaltyProgramEngine.Razor.Models.Data
             Birthday = guest.Birthday;
             // Categories, wallets and cards are all fetched through the context, not built with
             // new. ToList runs those conversions during construction.
-            Categories = guest.Categories.Select(context.ConvertOrGetConverted).ToList();
+            Categories = guest.Categories.Values.Select(context.ConvertOrGetConverted).ToList();
             // Each wallet is converted through the context. UserWallet formats its balance from
             // the wallet's program type.
             UserWallets = userWallets.Select(uw => context.ConvertOrGetConverted(uw)).ToList();
