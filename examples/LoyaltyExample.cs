@@ -11,7 +11,7 @@ using LoyaltyProgramEngine.Conditions;
 using LoyaltyProgramEngine.Context;
 using LoyaltyProgramEngine.Context.Action;
 using LoyaltyProgramEngine.Context.OperatorInterfaces;
-using LoyaltyProgramEngine.Placeholders;
+using LoyaltyProgramEngine.Razor;
 using LoyaltyProgramEngine.Reflection;
 using LoyaltyProgramEngine.WalletOperations;
 using Newtonsoft.Json.Linq;
@@ -21,10 +21,16 @@ namespace Examples
     /// <summary>
     /// loyalty &lt;input.json&gt;: plays the loyalty server's part for the engine (002). It reads an
     /// order, a guest with wallets and the campaigns from the file, hands the engine in-memory
-    /// operators over that data, runs GetLoyaltyResult and prints the operations and campaign totals.
+    /// operators over that data, runs GetLoyaltyResult and prints the operations, campaign totals and
+    /// the cheque comment the engine's print service renders from the actions' templates.
     /// </summary>
     public static class LoyaltyExample
     {
+        /// <summary>
+        /// Compiles each template once per process and runs it (the engine's print service goes through it).
+        /// </summary>
+        public static readonly IPrintService Razor = new RazorPrintService(false, false, false);
+
         public static int Run(string[] args)
         {
             if (args.Length < 2)
@@ -47,6 +53,8 @@ namespace Examples
                 Console.WriteLine($"  {info.BalanceInfo.Wallet.ProgramName}: {(info.Sum < 0 ? "debit" : "top-up")} {Math.Abs(info.Sum):0.##}");
             foreach (var info in result.BalanceOperations.OfType<PaymentFromBalanceInfo>())
                 Console.WriteLine($"  {info.BalanceInfo.Wallet.ProgramName}: may pay {info.PaymentLimit}{(info.IsOffline ? " offline" : "")}");
+            Console.WriteLine("Cheque:");
+            Console.WriteLine(result.PrintableCommentXml);
             return 0;
         }
 
@@ -105,6 +113,7 @@ namespace Examples
                 Wallets = wallets,
                 Bindings = bindings,
                 IsClosingOrder = (bool?)orderJson["closing"] ?? false,
+                ChequeGenerationMode = (ChequeGenerationMode)Enum.Parse(typeof(ChequeGenerationMode), (string)input["chequeGenerationMode"] ?? "None"),
             };
             adjust?.Invoke(arguments);
             return arguments.Create();
@@ -152,7 +161,7 @@ namespace Examples
         public bool IsOffline;
         public Certificate Certificate;
         public readonly List<jalneLio.Common.FailedPaymentReason> FailedPayments = new List<jalneLio.Common.FailedPaymentReason>();
-        public ILoyaltyEnginePrintService PrintService = new EmptyLoyaltyEnginePrintService();
+        public ILoyaltyEnginePrintService PrintService = new LoyaltyEnginePrintService(LoyaltyExample.Razor);
 
         public LoyaltyEngineContext Create()
         {

@@ -88,7 +88,7 @@ namespace LoyaltyProgramEngine.Razor.Models.Cheques
                 ChequePreviewHelper.Certificate,
                 ChequePreviewHelper.PayFromBalanceOperation,
                 ChequePreviewHelper.CounterContext,
-                100);
+                -100);
         }
     }
 }
