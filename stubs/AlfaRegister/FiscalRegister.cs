@@ -86,8 +86,6 @@ namespace AlfaRegister
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             File.Delete(link);
             var start = new ProcessStartInfo("socat", $"pty,raw,echo=0,link={link} tcp:127.0.0.1:{port}") { UseShellExecute = false };
-            // socat needs no modem-line stand-in (see stubs/ModemLines).
-            start.EnvironmentVariables.Remove("LD_PRELOAD");
             socat = Process.Start(start);
             var accept = listener.AcceptTcpClientAsync();
             if (!accept.Wait(10000))

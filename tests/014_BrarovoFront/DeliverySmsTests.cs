@@ -197,9 +197,6 @@ namespace Tests.DeliverySms
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             };
-            // The test host's preload (serial.runsettings, for 018) is no part of the terminal; a relative
-            // path would not load there, and the C# compiler's warning about it would read as a compile error.
-            start.EnvironmentVariables.Remove("LD_PRELOAD");
             using (var process = Process.Start(start))
             {
                 var error = process.StandardError.ReadToEndAsync();
