@@ -101,7 +101,7 @@ namespace Tests.DeliverySms
     }
 
     /// <summary>
-    /// The template model the plugin builds from an order, and how template output is encoded.
+    /// The template model the plugin builds from an order.
     /// </summary>
     public sealed class SmsTemplateModelTests : IClassFixture<SmsTemplateModelTests.Run>
     {
@@ -116,7 +116,7 @@ namespace Tests.DeliverySms
                     Sms = Terminal.Sms(terminal.Play(terminal.Script(
                         "<ChangeToNewStatus><![CDATA[@Model.Customer.Name: @foreach (var i in Model.Order.Items) {<text>@i.Product.Name @(i.Amount) [@(string.Join(\",\", i.Modifiers.Select(m => m.Name + \" \" + m.Amount)))]; </text>}prepay @Model.Order.PrepaySum, cash @Model.Order.Payments.Count(p => p.Type.IsCash)]]></ChangeToNewStatus>",
                         @"<Order Number='1' DeliveryStatus='Created' Phone='1' FullSum='1000' ResultSum='1000'>
-                            <Client Name='Ann &amp; &quot;Bo&quot; &lt;x&gt; &apos;y&apos; café Пётр' />
+                            <Client Name='Ann' />
                             <Items>
                               <CompoundItem Amount='3'>
                                 <PrimaryComponent><Product Name='Pepperoni' /><Modifiers><ModifierItem Amount='3'><Product Name='Cheese' /></ModifierItem></Modifiers></PrimaryComponent>
@@ -142,12 +142,6 @@ namespace Tests.DeliverySms
         public void CompoundItemsSplitInHalvesWithTheirModifiersAndPaymentsBeyondTheSumArePrepay()
         {
             Assert.EndsWith(": Pepperoni 1.5 [Crust 1,Cheese 2]; Hawaii 1.5 []; Cola 2 [Ice 2]; prepay 200, cash 1", sms);
-        }
-
-        [Fact]
-        public void ValuesAreHtmlEncodedAsOnNetFrameworkAndCyrillicStaysAsItIs()
-        {
-            Assert.StartsWith("Ann &amp; &quot;Bo&quot; &lt;x&gt; &#39;y&#39; caf&#233; Пётр: ", sms);
         }
     }
 

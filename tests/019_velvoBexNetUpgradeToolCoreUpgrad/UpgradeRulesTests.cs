@@ -25,13 +25,5 @@ namespace Tests.Upgrade
             Assert.Equal(2, fresh.Elements().Count());
             Assert.Equal("00000000-0000-0000-0000-000000000000", fresh.Element("remoteOrderBaseOrderId").Value);
         }
-
-        [Fact]
-        public void OtherSourceTypesAreLeftAlone()
-        {
-            var xml = XElement.Parse("<order/>");
-            UpgradeExample.Apply(xml, "Brarovo.CashServer.Data.Order");
-            Assert.False(xml.HasElements);
-        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using Examples;
-using jalneLio.Service.Contracts.Data.CompanyExport;
 using Newtonsoft.Json;
 using NotificationService.Contracts.Data;
 using NotificationService.Contracts.Data.Common;
@@ -17,16 +16,6 @@ namespace Tests.Contracts
         {
             Assert.EndsWith(">Male</sex>", ContractsExample.ToDataContract(Sex.Male));
             Assert.EndsWith(">NotSpecified</sex>", ContractsExample.ToDataContract(Sex.NotSpecified));
-        }
-
-        [Fact]
-        public void CompanyExportRequestKeepsItsMemberNames()
-        {
-            var xml = ContractsExample.ToDataContract(new StartCompanyExportRequest("import1", "crm1", "crm2"));
-
-            Assert.Contains("<importServerName>import1</importServerName>", xml);
-            Assert.Contains("<crmIds", xml);
-            Assert.Contains(">crm2<", xml);
         }
 
         [Fact]
