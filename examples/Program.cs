@@ -18,6 +18,8 @@ namespace Examples
             ["loyalty"] = LoyaltyExample.Run,
             ["loyalty-order"] = OrderLoyaltyExample.Run,
             ["hostconfig"] = HostConfigExample.Run,
+            ["sync-url"] = SyncUrlExample.Run,
+            ["protocol"] = ProtocolExample.Run,
         };
 
         public static int Main(string[] args)

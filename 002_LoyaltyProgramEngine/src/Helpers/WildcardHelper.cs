@@ -55,8 +55,8 @@ namespace LoyaltyProgramEngine.Helpers
 					allowedArray = items.ToArray();
 					break;
 				case WhatToPay.OnlySelected:
-					// Combo items are never selected here, even when a mask matches them; coupons
-					// match by product only.
+					// Combo items are never selected here, even when a mask matches them; certificate
+					// programs match by product only.
 					allowedArray = programType == ProgramType.Certificate
 						? items.Where(item => masks.Any(wi => wi.MatchProductItem(item) && item.ComboInformation == null)).ToArray()
 						: items.Where(item => masks.Any(wi => wi.Match(item) && item.ComboInformation == null))
