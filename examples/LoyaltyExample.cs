@@ -95,6 +95,10 @@ namespace Examples
                     wallets.UserWallets.Add((guest.Id, new UserWalletInfo((Guid)w["userWalletId"], wallet, (decimal)w["balance"])));
             }
 
+            var transactions = new InMemoryTransactionsOperator();
+            foreach (var p in orderJson["walletPayments"] ?? new JArray())
+                transactions.WalletPayments.Add((order.Id, wallets.GetWalletInfo((Guid)p["walletId"]), (decimal)p["sum"], (int?)p["count"] ?? 0, (bool?)p["hold"] ?? false));
+
             var bindings = (input["campaigns"] ?? new JArray()).Select((c, index) =>
             {
                 var walletId = (Guid?)c["walletId"];
@@ -111,6 +115,7 @@ namespace Examples
                 Order = order,
                 Guest = guest,
                 Wallets = wallets,
+                Transactions = transactions,
                 Bindings = bindings,
                 IsClosingOrder = (bool?)orderJson["closing"] ?? false,
                 ChequeGenerationMode = (ChequeGenerationMode)Enum.Parse(typeof(ChequeGenerationMode), (string)input["chequeGenerationMode"] ?? "None"),
@@ -201,7 +206,8 @@ namespace Examples
     }
 
     /// <summary>
-    /// The transactions the host has not yet sent to the loyalty server: here, none unless added.
+    /// The transactions the host has not yet sent to the loyalty server (none unless added), and the
+    /// wallet payments already made on orders.
     /// </summary>
     public sealed class InMemoryTransactionsOperator : ITransactionsOperator
     {
@@ -209,6 +215,10 @@ namespace Examples
         public readonly List<Guid> NotSentRefills = new List<Guid>();
         public readonly List<(Guid UserWalletId, DateTimeOffset Date, decimal Sum)> NotSentPayments = new List<(Guid, DateTimeOffset, decimal)>();
         public readonly HashSet<Guid> ClosedOrders = new HashSet<Guid>();
+        /// <summary>
+        /// The paid sum, for an integer wallet also the units, and whether it is still on hold.
+        /// </summary>
+        public readonly List<(Guid OrderId, WalletInfo Wallet, decimal Sum, int Count, bool IsHold)> WalletPayments = new List<(Guid, WalletInfo, decimal, int, bool)>();
 
         private IEnumerable<(Guid GuestId, DateTimeOffset Date, decimal Sum)> Orders(Guid guestId, int days) =>
             NotSentOrders.Where(o => o.GuestId == guestId && (days <= 0 || o.Date > DateTimeOffset.Now.AddDays(-days)));
@@ -244,8 +254,11 @@ namespace Examples
 
         public decimal GetPayFromWalletTransactionsSumOrCount(Guid orderId, ProgramType? programType, Guid? walletId, bool includeHoldSum, out decimal holdSum)
         {
-            holdSum = 0;
-            return 0;
+            // The wallet (or else the program type's wallets) is debited: the sum, or an integer wallet's units, comes back negative.
+            var payments = WalletPayments.Where(p => p.OrderId == orderId && (walletId != null ? p.Wallet.Id == walletId : programType == null || p.Wallet.ProgramType == programType))
+                .Select(p => (Value: -(p.Wallet.IsInteger ? p.Count : p.Sum), p.IsHold)).ToList();
+            holdSum = payments.Where(p => p.IsHold).Sum(p => p.Value);
+            return payments.Where(p => includeHoldSum || !p.IsHold).Sum(p => p.Value);
         }
     }
 

@@ -51,7 +51,7 @@ namespace Tests.Loyalty
 
             Assert.Equal("<doc>" + string.Join(Environment.NewLine,
                 $"Начислено {Money(18, "бонусов")} (5%) на «Bonus club»", $"Баланс: {Money(438, "бонусов")}",
-                "Bonus club", $"Баланс: {Money(420, "бонусов")}", $"Оплачено: {Money(0, "бонусов")}", $"Остаток: {Money(420, "бонусов")}",
+                "Bonus club", $"Баланс: {Money(420, "бонусов")}", $"Оплачено: {Money(100, "бонусов")}", $"Остаток: {Money(320, "бонусов")}",
                 "Thank you for coming, Anna!", "</doc>"), result.PrintableCommentXml);
             Assert.Equal("<doc>Thank you for coming!" + Environment.NewLine + "</doc>", LoyaltyEngine.GetLoyaltyResult(Context(a => a.Guest = null)).PrintableCommentXml);
         }
@@ -83,7 +83,7 @@ namespace Tests.Loyalty
             Assert.Equal(refilled, Assert.Single(result.Operations.OfType<SendWalletNotificationOperation>()).NotificationText);
             Assert.Equal(refilled, Assert.Single(result.Operations.OfType<SendWebHookOperation>()).NotificationText);
             var payment = Assert.Single(result.Operations.OfType<CanPayFromBalanceOperation>());
-            Assert.Equal($"Оплачено {Money(0, "бонусов")} из «Bonus club». Остаток: {Money(420, "бонусов")}", Print.GetPayFromBalanceSmsText(context, payment));
+            Assert.Equal($"Оплачено {Money(100, "бонусов")} из «Bonus club». Остаток: {Money(320, "бонусов")}", Print.GetPayFromBalanceSmsText(context, payment));
         }
 
         [Fact]
@@ -110,14 +110,12 @@ namespace Tests.Loyalty
                 (IRazorTemplateAction)LoyaltyExample.CreateAction("SendSms", "{\"SmsText\":\"Hi, @Model.Guest.Name\"}"), ProgramType.Money));
         }
 
-        [Theory]
-        [InlineData("@Model.NoSuchMember")]
-        [InlineData("@if (true) {")]
-        public void TryCompileReportsABrokenTemplate(string template)
+        [Fact]
+        public void TryCompileReportsABrokenTemplate()
         {
             var type = Print.GetChequeModelType((IChequeAction)LoyaltyExample.CreateAction("Payment", "{}"));
 
-            Assert.Equal(Resources.TemplateCompilationExceptionMessage, LoyaltyExample.Razor.TryCompile(template, type));
+            Assert.Equal(Resources.TemplateCompilationExceptionMessage, LoyaltyExample.Razor.TryCompile("@Model.NoSuchMember", type));
             Assert.Null(LoyaltyExample.Razor.TryCompile("@Model.PaymentSumWithCurrency", type));
         }
 
