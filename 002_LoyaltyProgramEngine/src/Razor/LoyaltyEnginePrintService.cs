@@ -82,7 +82,7 @@ namespace LoyaltyProgramEngine.Razor
 
 		public string GetWebHookText(IOrderActionContext engineContext, string template)
 		{
-			return Run(template, () => CreateSmsModel(engineContext));
+			return GetSmsText(engineContext, template);
 		}
 
 		public string GetWebHookText(IOrderActionContext engineContext, ICustomWebHookAction action, BaseOperation operation)
