@@ -1,3 +1,4 @@
+#if !NET5_0_OR_GREATER
 using System;
 
 namespace Microsoft.CodeAnalysis
@@ -26,3 +27,4 @@ namespace System.Runtime.CompilerServices
         public RefSafetyRulesAttribute(Int32 l) => Version = l;
     }
 }
+#endif
