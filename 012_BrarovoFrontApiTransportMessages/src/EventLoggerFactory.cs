@@ -71,9 +71,15 @@ namespace Brarovo.Front.Api.Transport.MessagesQueue
             Guid correlationId,
             Action<long> disposeHandler = null)
         {
-            // Area, event name and dispose handler are all dropped; the result is the same as the
-            // two-argument overload, so a dispose callback passed here is never invoked.
-            return Create(requestHost, correlationId);
+            return new EventLogger(
+                this.structuredLog,
+                PluginContextEx.Config.TerminalGroup.Name,
+                PluginContextEx.Config.TerminalGroup.Id,
+                area,
+                eventName,
+                requestHost,
+                correlationId,
+                disposeHandler);
         }
 
         /// <inheritdoc />
@@ -82,10 +88,15 @@ namespace Brarovo.Front.Api.Transport.MessagesQueue
             Guid correlationId,
             Action<long> disposeHandler = null)
         {
-            // The dispose handler is ignored and the call binds to the two-argument overload. This
-            // holds because an exact-arity match is preferred over a call that relies on a default
-            // parameter.
-            return Create(requestHost, correlationId);
+            // Tags events with the fixed area "velvoBex", as the two-argument overload does.
+            return new EventLogger(
+                this.structuredLog,
+                PluginContextEx.Config.TerminalGroup.Name,
+                PluginContextEx.Config.TerminalGroup.Id,
+                "velvoBex",
+                requestHost,
+                correlationId,
+                disposeHandler);
         }
     }
 }
