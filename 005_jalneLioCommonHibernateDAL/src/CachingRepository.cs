@@ -42,22 +42,19 @@ namespace jalneLio.Common.Hibernate.DAL
 		/// </summary>
 		private readonly bool entityImplementsIDeletable = typeof(ILogicallyDeletable).IsAssignableFrom(typeof(T));
 
-		/// <summary>
-		/// Like AddAsync, bypasses the cache.
-		/// </summary>
 		public virtual TSubClass Add<TSubClass>(ISession session, TSubClass entity) where TSubClass : T
 		{
-			return repository.Add(session, entity);
+			InitCache(session);
+			var item = repository.Add(session, entity);
+			CachedEntities[item.Id] = item;
+			return item;
 		}
 
-		/// <summary>
-		/// Does not call InitCache or touch the dictionary, so the added entity is only seen by
-		/// later lookups that fall through to the database.
-		/// </summary>
 		public virtual async Task<TSubClass> AddAsync<TSubClass>(ISession session, TSubClass entity) where TSubClass : T
 		{
+			InitCache(session);
 			var item = await repository.AddAsync(session, entity);
-			
+			CachedEntities[item.Id] = item;
 			return item;
 		}
 
@@ -237,8 +234,8 @@ namespace jalneLio.Common.Hibernate.DAL
 		{
 			InitCache(session);
 
-			// Only a positive cache hit is final; a miss still asks the database because adds
-			// bypass the cache.
+			// Only a positive cache hit is final; a miss still asks the database because entities
+			// added through other repositories bypass the cache.
 			if (CachedEntities.ContainsKey(id))
 				return true;
 

@@ -29,8 +29,9 @@ namespace Tests.DataLayer
             using (var session = Open())
             {
                 Assert.Empty(dishes.GetAll(session));
-                id = dishes.Add(session, new Dish { Name = "Soup" }).Id;
-                Assert.Empty(dishes.GetAll(session));
+                var tea = dishes.AddAsync(session, new Dish { Name = "Tea" }).Result;
+                id = Store("Soup").Id;
+                Assert.Same(tea, dishes.GetAll(session).Single());
                 Assert.True(dishes.Exists(session, id));
                 Assert.False(dishes.Exists(session, Guid.NewGuid()));
             }
@@ -40,7 +41,7 @@ namespace Tests.DataLayer
             using (var session = Open())
             {
                 Assert.Equal("Soup", dishes.GetById(session, id).Name);
-                Assert.Equal(id, dishes.GetAll(session).Single().Id);
+                Assert.Equal(2, dishes.GetAll(session).Count);
             }
         }
 
