@@ -114,8 +114,8 @@ namespace Tests.DeliverySms
                 using (var terminal = new Terminal())
                 {
                     Sms = Terminal.Sms(terminal.Play(terminal.Script(
-                        "<ChangeToNewStatus><![CDATA[@Model.Customer.Name: @foreach (var i in Model.Order.Items) {<text>@i.Product.Name @(i.Amount) [@(string.Join(\",\", i.Modifiers.Select(m => m.Name + \" \" + m.Amount)))]; </text>}prepay @Model.Order.PrepaySum, cash @Model.Order.Payments.Count(p => p.Type.IsCash)]]></ChangeToNewStatus>",
-                        @"<Order Number='1' DeliveryStatus='Created' Phone='1' FullSum='1000' ResultSum='1000'>
+                        "<ChangeToNewStatus><![CDATA[@Model.Customer.Name: @foreach (var i in Model.Order.Items) {<text>@i.Product.Name @(i.Amount) [@(string.Join(\",\", i.Modifiers.Select(m => m.Name + \" \" + m.Amount)))]; </text>}prepay @Model.Order.PrepaySum, cash @Model.Order.Payments.Count(p => p.Type.IsCash), closed @Model.CloseTime.Value.Year]]></ChangeToNewStatus>",
+                        @"<Order Number='1' DeliveryStatus='Created' Phone='1' FullSum='1000' ResultSum='1000' ConfirmTime='2020-01-01' DeliveryCloseTime='2021-01-01'>
                             <Client Name='Ann' />
                             <Items>
                               <CompoundItem Amount='3'>
@@ -141,7 +141,7 @@ namespace Tests.DeliverySms
         [Fact]
         public void CompoundItemsSplitInHalvesWithTheirModifiersAndPaymentsBeyondTheSumArePrepay()
         {
-            Assert.EndsWith(": Pepperoni 1.5 [Crust 1,Cheese 2]; Hawaii 1.5 []; Cola 2 [Ice 2]; prepay 200, cash 1", sms);
+            Assert.EndsWith(": Pepperoni 1.5 [Crust 1,Cheese 2]; Hawaii 1.5 []; Cola 2 [Ice 2]; prepay 200, cash 1, closed 2021", sms);
         }
     }
 

@@ -396,6 +396,7 @@ using TemplateModel;
 
         public void Dispose()
         {
+            AppDomain.CurrentDomain.UnhandledException -= CurrentDomain_UnhandledException;
             if (resourcesHolder != null)
             {
                 resourcesHolder.Dispose();
@@ -433,6 +434,7 @@ using TemplateModel;
 
             // Each enable subscribes to order changes until the next disable. Because the flag is
             // distinct, subscriptions do not overlap.
+            var eventLoop = new EventLoopScheduler();
             var resourcesDisposable =
                 smsNotificationEnabledObservable
                     .SelectMany(
@@ -440,7 +442,7 @@ using TemplateModel;
                             .Notifications
                             .DeliveryOrderChanged
                             .TakeUntil(smsNotificationDisabledObservable))
-                    .ObserveOn(new EventLoopScheduler())
+                    .ObserveOn(eventLoop)
                     .Subscribe(DeliveryChangedHandler);
 
             // Pushes the current host settings through the same pipeline, so the settings and
@@ -450,6 +452,7 @@ using TemplateModel;
             deliverySettingsChangedSubject.Dispose();
 
             resourcesHolder.Add(resourcesDisposable);
+            resourcesHolder.Add(eventLoop);
         }
 
         /// <summary>

@@ -67,7 +67,7 @@ namespace Brarovo.Front.Api.DeliverySms
             try
             {
                 // Strips leading and trailing newlines and spaces left by template layout.
-                var result = GenerateSmsMessageInternal(model, template).Trim('\n', ' ');
+                var result = GenerateSmsMessageInternal(model, template).Trim('\r', '\n', ' ');
                 return result;
             }
             catch (Exception exception)
