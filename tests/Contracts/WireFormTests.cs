@@ -1,5 +1,6 @@
 using System;
 using Examples;
+using jalneLio.Service.Contracts.Data.CompanyExport;
 using Newtonsoft.Json;
 using NotificationService.Contracts.Data;
 using NotificationService.Contracts.Data.Common;
@@ -16,6 +17,7 @@ namespace Tests.Contracts
         {
             Assert.EndsWith(">Male</sex>", ContractsExample.ToDataContract(Sex.Male));
             Assert.EndsWith(">NotSpecified</sex>", ContractsExample.ToDataContract(Sex.NotSpecified));
+            Assert.Contains(">srv</importServerName>", ContractsExample.ToDataContract(new StartCompanyExportRequest("srv", "1")));
         }
 
         [Fact]
