@@ -98,6 +98,36 @@ namespace Tests.Loyalty
         }
 
         [Fact]
+        public void SeveralCombosArePricedByTheSizeMapsAnySizeCellTheKeptSumAndTheProductsModification()
+        {
+            ComboAction Two(string type, decimal quantity, string burger) => (ComboAction)Action("Combo",
+                $"{{\"PriceModificationType\":\"{type}\",\"PriceModificationQuantity\":{quantity},\"Groups\":[" +
+                $"{{\"Id\":\"{BurgerGroup}\",\"Products\":[{{\"Type\":\"Category\",\"Mask\":\"Burgers\",{burger}}}]}}," +
+                $"{{\"Id\":\"{SideGroup}\",\"Products\":[{{\"Type\":\"Product\",\"Mask\":\"FRIES\",\"SizeMap\":[{{\"ProductSize\":\"S\",\"Price\":50}}]}}]}}]}}");
+            var groups = new Dictionary<Guid, OrderItem[]> { { BurgerGroup, new[] { Item("BURGER", "Burgers", 600, amount: 2) } }, { SideGroup, new[] { Item("FRIES", "Sides", 300, amount: 2) } } };
+            var sizes = "\"SizeMap\":[{\"ProductSize\":\"S\",\"ComboSize\":\"M\",\"Price\":80},{\"ProductSize\":\"L\",\"ComboSize\":\"M\",\"Price\":100},{\"ComboSize\":\"M\",\"Price\":90}]";
+
+            // Two burgers at the any-size cell's 90 and the two fries keeping their 300.
+            Assert.Equal(480m, Two("FixedCustomPositionPrice", 0, sizes).CalculateComboPrice(groups, 0.01m, 2, false, "M").Price);
+            // One combo of the two at 400 and the burger's 30.
+            Assert.Equal(430m, Two("FixedPrice", 400, "\"PriceModificationAmount\":30").CalculateComboPrice(groups, 0.01m, 2, true, null).Price);
+        }
+
+        [Fact]
+        public void PresentBonusGivesNoMoreGiftsThanTheWalletPays()
+        {
+            var present = Action("PresentBonus", "{\"Items\":[{\"Code\":\"CAKE\"}],\"WithdrawFromWalletOnUse\":true,\"WithdrawalMultiplier\":300}");
+            var items = new[] { Item("CAKE", "Desserts", 250), Item("CAKE", "Desserts", 250), Item("WATER", "Drinks", 500) };
+
+            // One gift for each 250 of the order, as far as the 420 in the wallet pays 300 a gift.
+            var result = LoyaltyEngine.GetLoyaltyResult(Context(items, new[] { (present, new ICondition[] { new PerSum(250) }) }));
+
+            Assert.Single(result.Operations.OfType<FreeProductOperation>());
+            Assert.Equal(-300m, Assert.Single(result.Operations.OfType<AddMoneyInWalletOperation>()).Sum);
+            Assert.Empty(result.Operations.OfType<OfferFreeProductOperation>());
+        }
+
+        [Fact]
         public void SpecialPriceGoesToTheCheapestMatchingPortionsWhichLaterDiscountsLeave()
         {
             var special = Action("SpecialPrice", "{\"SpecialPriceType\":\"FixedPrice\",\"Value\":100,\"ProductsSelection\":\"Cheapest\",\"MaskItems\":[{\"Mask\":\"Coffee\",\"MaskType\":\"Category\"}]}");
@@ -254,6 +284,20 @@ namespace Tests.Loyalty
             public int Priority => 0;
 
             public IConditionCheckResult CheckCondition() => new ConditionCheckResult { IsSatisfied = true, ActivationsCount = count };
+        }
+
+        private sealed class PerSum : IOrderCondition
+        {
+            private readonly decimal sum;
+
+            public PerSum(decimal sum) => this.sum = sum;
+
+            public Guid Id { get; set; } = Guid.NewGuid();
+            public ICampaignItemSettings Settings => null;
+            public int Priority => 0;
+
+            public IConditionCheckResult CheckCondition(IOrderConditionContext context, MarketingCampaignInfo campaignInfo) =>
+                new ConditionCheckResult { IsSatisfied = true, ActivationsCount = (int)(context.SumForDiscounts / sum) };
         }
 
         /// <summary>

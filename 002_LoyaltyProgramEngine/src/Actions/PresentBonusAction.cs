@@ -71,10 +71,11 @@ namespace LoyaltyProgramEngine.Actions
 					if (itemCalc > actionCalcMultiplier)
 					{
 						// The per-item calculation replaces the multiplier when it differs from
-						// the factory's, which can undo the wallet cap set above.
+						// the factory's; with the wallet withdrawal it only lowers it, so the
+						// wallet cap set above stays.
 						if (itemCalc != factory.Multiplier)
 						{
-							multiplier = itemCalc;
+							multiplier = settings.WithdrawFromWalletOnUse ? System.Math.Min(multiplier, itemCalc) : itemCalc;
 						}
 
 						// Each order item yields at most one gift: the loop breaks after the first

@@ -90,7 +90,7 @@ namespace LoyaltyProgramEngine.Actions.Calculator
                         !Settings.PriceModificationType.NotIn(ComboPriceModificationType.FixedPositionPrice,
                             ComboPriceModificationType.FixedPrice)) continue;
 
-                    foreach (var modifier in dishes.Where(x => x.IsModifier))
+                    foreach (var modifier in modifiers)
                     {
                         // Common modifiers are found again for every dish in the group. This check
                         // keeps each one in the list once.

@@ -37,15 +37,15 @@ namespace LoyaltyProgramEngine.Actions.Calculator
 				// Если у позиции размер не соответств. ни одному размеру комбо, то прайсим по условию "любой layacut".
 				if (sizeMap == null)
 					sizeMap = item.Origin.SizeMap.SingleOrDefault(map =>
-						map.ComboSize != null && map.ComboSize.Equals(comboSize, StringComparison.OrdinalIgnoreCase));
+						map.ComboSize != null && map.ComboSize.Equals(comboSize, StringComparison.OrdinalIgnoreCase) && map.ProductSize.IsNullOrWhiteSpace());
 
 				// Если совсем пустая ячейка справочника то тоже прайсим по любому
 				if (sizeMap == null)
 					sizeMap = item.Origin.SizeMap.SingleOrDefault(map => map.ComboSize.IsNullOrWhiteSpace() && map.ProductSize.IsNullOrWhiteSpace());
 
-				// When no SizeMap entry matches at any level, the item keeps its SumAfterDiscount.
-				// SingleOrDefault throws if two entries match at the same level.
-				var price = sizeMap?.Price ?? item.OrderItem.SumAfterDiscount;
+				// When no SizeMap entry matches at any level, the item keeps its SumAfterDiscount, taken
+				// here per unit. SingleOrDefault throws if two entries match at the same level.
+				var price = sizeMap?.Price ?? item.OrderItem.SumAfterDiscount / item.OrderItem.Amount;
 
 				// The map price is per unit, so it is multiplied by the item amount. With an
 				// absolute price it is then divided by the combo amount.

@@ -29,7 +29,7 @@ namespace LoyaltyProgramEngine.Actions.Calculator
 
 			// Base 500 with fixed price 400 and one combo gives 100 to remove, spread across items
 			// in proportion to their share.
-			var basicDiscountSum = itemsBasePrice - (Settings.PriceModificationQuantity * totalAmount);
+			var basicDiscountSum = itemsBasePrice - (Settings.PriceModificationQuantity * amount);
 
 			var basicCalculatorFinalPrices = comboItems
 				.ToDictionary(itemInCombo => itemInCombo.OrderItem,
@@ -37,12 +37,12 @@ namespace LoyaltyProgramEngine.Actions.Calculator
 					{
 						// Сколько этот продукт добавил в общую стоимость
 						var priceWithModification = itemInCombo.OrderItem.SumAfterDiscount + itemInCombo.Origin.PriceModificationAmount.GetValueOrDefault()
-							* (isAbsolutePrice ? (itemInCombo.OrderItem.Amount / amount) : itemInCombo.OrderItem.Amount);
+							* itemInCombo.OrderItem.Amount;
 						// Сколько продукт стоит доли от общей стоимости продуктов
 						var basePriceRate = priceWithModification / itemsBasePriceWithAddedModifications;
 						// Each item loses the part of the discount matching its share of the
 						// total, so the shares always add up to the whole discount.
-						return priceWithModification - (basicDiscountSum * basePriceRate);
+						return (priceWithModification - (basicDiscountSum * basePriceRate)) / (isAbsolutePrice ? amount : decimal.One);
 					});
 			return basicCalculatorFinalPrices;
 		}

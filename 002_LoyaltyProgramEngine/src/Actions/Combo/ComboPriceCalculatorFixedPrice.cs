@@ -38,19 +38,19 @@ namespace LoyaltyProgramEngine.Actions.Combo
             
             // The total reduction needed to reach the combo price. It is negative when the target
             // is above the current sum, which raises the prices.
-            var basicDiscountSum = basePSum - Settings.PriceModificationQuantity * comboPrice;
+            var basicDiscountSum = basePSum - Settings.PriceModificationQuantity * amount;
 
             return comboItems.ToDictionary(itemInCombo => itemInCombo.OrderItem,
                 itemInCombo =>
                 {
                     decimal baseItemSum = itemInCombo.OrderItem.SumAfterDiscount + itemInCombo.Origin.PriceModificationAmount.GetValueOrDefault() * 
-                    (isAbsolutePrice ? itemInCombo.OrderItem.Amount / amount : itemInCombo.OrderItem.Amount);
+                    itemInCombo.OrderItem.Amount;
                     // The reduction is split in proportion to each item's share, including its
                     // per-product modification. For example, with sums 600 and 400, no
                     // modifications, price 800 and amount 1, the discount is 200. The items then
                     // become 600 - 120 = 480 and 400 - 80 = 320.
                     decimal baseItemSumRatio = baseItemSum / itemsBasePriceWithAddedModifications;
-                    return baseItemSum - basicDiscountSum * baseItemSumRatio;
+                    return (baseItemSum - basicDiscountSum * baseItemSumRatio) / (isAbsolutePrice ? amount : 1);
                 });
         }
     }
