@@ -225,6 +225,8 @@ namespace Tests.Loyalty
             Assert.True(WildcardHelper.WildcardsMatch("AB", "A?"));
             Assert.False(WildcardHelper.WildcardsMatch("ABC", "A?"));
             Assert.False(WildcardHelper.WildcardsMatch("Latte", "Lat"));
+            Assert.False(WildcardHelper.WildcardsMatch("Iced latte", "Lat*"));
+            Assert.True(WildcardHelper.WildcardsMatch("C++ [L]", "C++ [?]*"));
 
             var items = Context().OrderItems.ToList();
             var coffee = new List<WildcardItem> { new WildcardItem("Coffee", MaskType.Category) };

@@ -199,6 +199,13 @@ namespace Tests.Loyalty
             Assert.Equal(certificateId, operation.CertificateId);
             Assert.Null(operation.UserWalletId);
             Assert.Equal(255m, operation.PaymentLimit.Sum);
+            // A copy for a trial calculation keeps the certificate and its balance.
+            var copy = LoyaltyExample.LoadContext(Input, a =>
+            {
+                a.Wallets.Certificates.Add(new CertificateInfo(certificateId, wallet, 1000));
+                a.Certificate = new Certificate(certificateId, "GC-1", null);
+            }).GetCopy();
+            Assert.Equal(1000m, copy.GetCertificateBalanceInfo(null, certificateId, wallet.Id).Balance);
         }
 
         [Fact]

@@ -189,6 +189,7 @@ namespace LoyaltyProgramEngine.Context {
 			DiscountsMode = context.DiscountsMode;
 			OfflineStatusFunc = context.OfflineStatusFunc;
 			LogEventFunc = context.LogEventFunc;
+			Certificate = context.Certificate;
 			// The rounder keeps the amount already rounded in the source context so rounding
 			// continues from the same point.
 			Rounder = new PriceRounder(Organization.MinimumDenomination, context.Rounder.RoundedAmount);

@@ -101,9 +101,8 @@ namespace LoyaltyProgramEngine.Helpers
 
 				//parse
 				var sbPattern =
-					new StringBuilder(searchPhrase.Replace(".",
-						"\\.").Replace("*",
-						".*").Replace("?", "(.{1,1})")); //actually, (.{1,1}) here may be replaced by (.) but lets keep identical in regular expressions
+					new StringBuilder("^" + Regex.Escape(searchPhrase).Replace("\\*",
+						".*").Replace("\\?", "(.{1,1})") + "$"); //actually, (.{1,1}) here may be replaced by (.) but lets keep identical in regular expressions
 				//match
 				var match = Regex.IsMatch(stringToSearch, sbPattern.ToString(), options);
 
@@ -112,7 +111,7 @@ namespace LoyaltyProgramEngine.Helpers
 				//([Q] - last symbol question - if there's at least one asterisk after the last question)
 				if(searchPhrase.LastIndexOf('?') > searchPhrase.LastIndexOf('*') & match)
 				{
-					// The pattern has no anchors, so it finds a match anywhere in the string. When
+					// The pattern is anchored at both ends, so it must match the whole string. When
 					// a '?' comes after the last '*', one more character is appended and the match
 					// is rejected if that still matches. So "A?" matches "AB" but not "ABC".
 					match = !Regex.IsMatch(stringToSearch, sbPattern.Append("(.{1,1})").ToString(), options);
