@@ -62,12 +62,13 @@ namespace LoyaltyProgramEngine.Razor.Models.Cheques {
 				var walletInfo = WalletInfo;
 				Guid walletId = Guid.NewGuid();
 				decimal walletBalance = 100;
+				var orderItem = OrderItem;
 				PaymentLimit limit = PaymentLimit.CreateSimpleLimit(100, new List<LoyaltyOrderItem> {
-					new LoyaltyOrderItem(OrderItem, Guid.NewGuid(), null, 1, 100, 100, 0, 0)
+					new LoyaltyOrderItem(orderItem, Guid.NewGuid(), null, 1, 100, 100, 0, 0)
 				});
-				// Each reading of OrderItem creates a new item with a new Guid, so the key in this
-				// dictionary does not match the item used in the payment limit.
-				var gonsumeFromBalanceOperation = new Operations.CanPayFromBalanceOperation(walletInfo, walletId, walletBalance, limit, true, false, new Dictionary<Guid, decimal> { { OrderItem.Id, 0 } }, Guid.NewGuid(), false, false, default(WalletNotificationType), "", false, null, "");
+				// Each reading of OrderItem creates a new item with a new Guid, so it is read once and
+				// the key in this dictionary is the item used in the payment limit.
+				var gonsumeFromBalanceOperation = new Operations.CanPayFromBalanceOperation(walletInfo, walletId, walletBalance, limit, true, false, new Dictionary<Guid, decimal> { { orderItem.Id, 0 } }, Guid.NewGuid(), false, false, default(WalletNotificationType), "", false, null, "");
 				decimal? dayLimit = 100;
 				decimal? weekLimit = 100;
 				decimal? monthLimit = 100;
