@@ -111,9 +111,9 @@ namespace LoyaltyProgramEngine.Helpers
 				//([Q] - last symbol question - if there's at least one asterisk after the last question)
 				if(searchPhrase.LastIndexOf('?') > searchPhrase.LastIndexOf('*') & match)
 				{
-					// The pattern is anchored at both ends, so it must match the whole string. When
-					// a '?' comes after the last '*', one more character is appended and the match
-					// is rejected if that still matches. So "A?" matches "AB" but not "ABC".
+					// The pattern is anchored at both ends, so it must match the whole string: "A?"
+					// matches "AB" but not "ABC". The character appended here after the end anchor
+					// never matches, so this check keeps the match.
 					match = !Regex.IsMatch(stringToSearch, sbPattern.Append("(.{1,1})").ToString(), options);
 				}
 				return match;
