@@ -796,8 +796,8 @@ namespace Brarovo.Front.Api.MStarFiscalRegister
         {
             LogInfo("Stop");
             SetState(State.Processing);
-            // This assumes Start created a driver; if Start was never called, driver is null here.
-            driver.Stop();
+            // Start may never have created a driver, or RemoveDevice dropped it.
+            driver?.Stop();
             SetState(State.Stopped);
             LogInfo("Stop OK");
         }
@@ -818,7 +818,7 @@ namespace Brarovo.Front.Api.MStarFiscalRegister
             LogInfo("Setup");
             // The connection state is read before Stop, so the device is restarted only if it was
             // running and Autorun is set.
-            var oldConnect = driver.Connected();
+            var oldConnect = driver != null && driver.Connected();
             Stop();
             Settings = new MStarAfpSettings((CashRegisterSettings)newSettings);
             if (newSettings.Autorun && oldConnect)

@@ -34,6 +34,8 @@ namespace AlfaRegister
         public int Firmware = 4520;
         public string TaxpayerId = "7701234567";
         public string RegistrationNumber = "0000000001012345";
+        /// <summary>What the register answers an enquiry with (ACK; a test may set NAK).</summary>
+        public byte EnquiryAnswer = Ack;
 
         public bool SessionOpen { get; private set; }
         public int SessionNumber { get; private set; }
@@ -117,7 +119,7 @@ namespace AlfaRegister
                         var b = buffer[i];
                         if (frame.Count == 0)
                         {
-                            if (b == Enq) stream.WriteByte(Ack);
+                            if (b == Enq) stream.WriteByte(EnquiryAnswer);
                             else if (b == Stx) frame.Add(b);
                             continue;
                         }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Brarovo.Front.Api.Exceptions;
 using Brarovo.Front.Api.MStarFiscalRegister;
 using Brarovo.Front.Api.MStarFiscalRegister.Driver;
@@ -17,6 +18,12 @@ namespace Tests.MStarFiscalRegister
         }
 
         private static byte[] Bytes(string hex) => hex.Split(' ').Select(b => Convert.ToByte(b, 16)).ToArray();
+
+        private static byte[] Reply(int id, string command, params string[] fields)
+        {
+            var frame = new[] { (byte)2, (byte)id }.Concat(Encoding.ASCII.GetBytes(command + "00" + string.Concat(fields.Select(f => f + "\x1C")))).Concat(new byte[] { 3 }).ToArray();
+            return frame.Concat(Encoding.ASCII.GetBytes(frame.Skip(1).Aggregate(0, (x, b) => x ^ b).ToString("X2"))).ToArray();
+        }
 
         [Fact]
         public void RequestFrameHoldsPaddedPasswordPacketIdHexCommandFieldsAndChecksum()
@@ -40,6 +47,15 @@ namespace Tests.MStarFiscalRegister
             reply[reply.Length - 1] = (byte)'2';
             var error = Assert.ThrowsAny<DeviceException>(() => AlfaProtocolRespPacket.DeserializePacket<RequestInfoResult>(ref reply, request, reply.Length));
             Assert.StartsWith("Ошибка контрольной суммы", error.Message);
+
+            var fn = Reply(0x31, "B0", "3", "0", "0", "1", "0", "050324", "150409", "9999078900001234", "42", "2", "1", "310126", "11", "1");
+            var fnState = AlfaProtocolRespPacket.DeserializePacket<FnStateResult>(ref fn, new AlfaProtocolSendPacket(AlfaProtocolPacket.AlfaProtocolCommand.GetFnState, "PIRI", 0x31), fn.Length);
+            Assert.Equal(FnStateResult.FnStateEnum.FiscalMode, fnState.FnState);
+            Assert.Equal(new DateTime(2024, 3, 5, 15, 4, 9), fnState.LastDocumentDateTime);
+            Assert.Equal(11, fnState.RegistrationCountLeft);
+            var sum = Reply(0x32, "03", "150.50");
+            Assert.Equal(150.50m, AlfaProtocolRespPacket.DeserializePacket<GetReceiptDataResult>(ref sum,
+                new GetReceiptData("PIRI", 0x32, GetReceiptData.RequestData.CurrentReceiptCounters), sum.Length).CurrentReceiptSum);
         }
     }
 }

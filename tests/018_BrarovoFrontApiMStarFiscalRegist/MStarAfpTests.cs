@@ -92,6 +92,9 @@ namespace Tests.MStarFiscalRegister
         [Fact]
         public void StartReadsThePaymentTypesStopStopsAndSetupRestartsOnTheNewPort()
         {
+            device.EnquiryAnswer = 0x15;
+            Assert.Equal("Ошибка соединения", Assert.Throws<DeviceException>(() => register.Start()).Message);
+            device.EnquiryAnswer = 0x06;
             register.Start();
             var info = register.GetDeviceInfo();
             Assert.Equal(State.Started, info.State);
@@ -114,6 +117,10 @@ namespace Tests.MStarFiscalRegister
                 Assert.Equal(1, other.DrawerOpenings);
                 Assert.Equal(0, device.DrawerOpenings);
             }
+            register.RemoveDevice();
+            register.Setup(Settings(port));
+            register.Start();
+            Assert.Equal(State.Started, register.GetDeviceInfo().State);
         }
 
         [Fact]

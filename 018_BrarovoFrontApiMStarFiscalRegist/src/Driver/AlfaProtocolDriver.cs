@@ -426,10 +426,20 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
         /// Проверить связь с устройством
         /// </summary>
         /// <returns>Результат проверки связи</returns>
-        public bool CheckConnection() =>
-            ExcecuteWithThrow(() => SendCommand<AlfaProtocolRespPacket>(
-                    new EnqCommand(password, GetNewRequestId())),
-                nameof(CheckConnection)).ResultCode == DeviceResultCodeEnum.NoError;
+        public bool CheckConnection()
+        {
+            try
+            {
+                return ExcecuteWithThrow(() => SendCommand<AlfaProtocolRespPacket>(
+                        new EnqCommand(password, GetNewRequestId())),
+                    nameof(CheckConnection)).ResultCode == DeviceResultCodeEnum.NoError;
+            }
+            catch(AlfaProtocolException)
+            {
+                // No acknowledge (an error code or no answer in time) means no connection.
+                return false;
+            }
+        }
 
         /// <summary>
         /// Every public command goes through here. A null response or any code other than NoError

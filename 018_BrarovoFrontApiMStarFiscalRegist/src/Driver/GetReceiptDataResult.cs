@@ -20,7 +20,7 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
             OutgoReturn = 7
         }
 
-        public int CurrentReceiptSum { get; private set; }
+        public decimal CurrentReceiptSum { get; private set; }
         public ReceiptTypeEnum LastReceiptType { get; private set; }
         public decimal LastReceiptSum { get; private set; }
 
@@ -40,7 +40,7 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
                 {
                     if (dataList.Count() != 1) { throw new AlfaProtocolException(AlfaProtocolResultCode.InvalidParametersCount); }
 
-                    CurrentReceiptSum = dataList[0].GetIntValue();
+                    CurrentReceiptSum = dataList[0].GetDecimalValue();
                 }
                 break;
 
