@@ -481,8 +481,11 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
         {
             // Ids cycle through 0x20..0xEE. Reaching 0xEF, or anything below 0x20, resets to 0x20.
             // For example, 0xEE is followed by 0x20.
-            requestId = (((++requestId) < MinRequestNumber) || (requestId >= MaxRequestNumber)) ? MinRequestNumber : requestId;
-            return requestId;
+            lock(syncRoot)
+            {
+                requestId = (((++requestId) < MinRequestNumber) || (requestId >= MaxRequestNumber)) ? MinRequestNumber : requestId;
+                return requestId;
+            }
         }
 
         /// <summary>
@@ -513,8 +516,8 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
             {
                 // Each command gets its own 10-second budget. The token cancels the exchange after
                 // operationTimeout, which defaults to 10 seconds.
-                var cancellationSource = new CancellationTokenSource(operationTimeout);
-                return adapter.ExecuteCommand<TResponse>(packet, cancellationSource.Token);
+                using(var cancellationSource = new CancellationTokenSource(operationTimeout))
+                    return adapter.ExecuteCommand<TResponse>(packet, cancellationSource.Token);
             }
         }
     }

@@ -13,10 +13,10 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
     internal static class ProtocolExtensions
     {
         /// <summary>
-        /// Uses the current culture's calendar, with two-digit day, month and year. For example, 5
+        /// Uses the invariant (Gregorian) calendar, with two-digit day, month and year. For example, 5
         /// Mar 2024 becomes "050324".
         /// </summary>
-        public static byte[] GetDateBytes(this DateTime dateTimeSource) => AlfaProtocolPacket.AlfaProtocolEncoding.GetBytes(dateTimeSource.ToString("ddMMyy"));
+        public static byte[] GetDateBytes(this DateTime dateTimeSource) => AlfaProtocolPacket.AlfaProtocolEncoding.GetBytes(dateTimeSource.ToString("ddMMyy", CultureInfo.InvariantCulture));
 
         /// <summary>
         /// HH is the 24-hour clock, so 15:04:09 becomes "150409".
