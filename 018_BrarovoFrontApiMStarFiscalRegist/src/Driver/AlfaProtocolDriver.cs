@@ -426,10 +426,20 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
         /// Проверить связь с устройством
         /// </summary>
         /// <returns>Результат проверки связи</returns>
-        public bool CheckConnection() =>
-            ExcecuteWithThrow(() => SendCommand<AlfaProtocolRespPacket>(
-                    new EnqCommand(password, GetNewRequestId())),
-                nameof(CheckConnection)).ResultCode == DeviceResultCodeEnum.NoError;
+        public bool CheckConnection()
+        {
+            try
+            {
+                return ExcecuteWithThrow(() => SendCommand<AlfaProtocolRespPacket>(
+                        new EnqCommand(password, GetNewRequestId())),
+                    nameof(CheckConnection)).ResultCode == DeviceResultCodeEnum.NoError;
+            }
+            catch(AlfaProtocolException)
+            {
+                // No acknowledge (an error code or no answer in time) means no connection.
+                return false;
+            }
+        }
 
         /// <summary>
         /// Every public command goes through here. A null response or any code other than NoError
@@ -471,8 +481,11 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
         {
             // Ids cycle through 0x20..0xEE. Reaching 0xEF, or anything below 0x20, resets to 0x20.
             // For example, 0xEE is followed by 0x20.
-            requestId = (((++requestId) < MinRequestNumber) || (requestId >= MaxRequestNumber)) ? MinRequestNumber : requestId;
-            return requestId;
+            lock(syncRoot)
+            {
+                requestId = (((++requestId) < MinRequestNumber) || (requestId >= MaxRequestNumber)) ? MinRequestNumber : requestId;
+                return requestId;
+            }
         }
 
         /// <summary>
@@ -503,8 +516,8 @@ namespace Brarovo.Front.Api.MStarFiscalRegister.Driver
             {
                 // Each command gets its own 10-second budget. The token cancels the exchange after
                 // operationTimeout, which defaults to 10 seconds.
-                var cancellationSource = new CancellationTokenSource(operationTimeout);
-                return adapter.ExecuteCommand<TResponse>(packet, cancellationSource.Token);
+                using(var cancellationSource = new CancellationTokenSource(operationTimeout))
+                    return adapter.ExecuteCommand<TResponse>(packet, cancellationSource.Token);
             }
         }
     }
